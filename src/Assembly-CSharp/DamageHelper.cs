@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DamageHelper : MonoBehaviour
+{
+    public void DoDamageFromParentScript()
+    {
+        GetComponentInParent<UnitAI>().DoAttackDamage();
+    }
+}

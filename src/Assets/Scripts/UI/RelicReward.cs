@@ -1,0 +1,37 @@
+using TMPro;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+public class RelicReward : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
+{
+
+    public Relic Relic;
+    public Image Icon;
+
+    void Start()
+    {
+        
+    }
+
+    void Update()
+    {
+        
+    }
+
+    public void InitRelicReward(Relic ThisRelic)
+    {
+        if (ThisRelic == null) Debug.LogError("RELIC IS Not SETUP!!!!");
+        Relic = ThisRelic;
+        Icon.sprite = ((IItem)Relic).GetItemIcon();
+    }
+    void IPointerEnterHandler.OnPointerEnter(PointerEventData eventData)
+    {
+        ((IItem)Relic).DisplayTooltip();
+    }
+
+    public void OnPointerExit(PointerEventData eventData)
+    {
+        ((IItem)Relic).ClearTooltip();
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class RaidingParty : MonoBehaviour
+{
+    public PartyAndTargetLocation ThisParty;
+    float MoveSpeed = 0.5f;
+}

@@ -1,0 +1,46 @@
+using UnityEngine;
+using UnityEngine.Localization.Settings;
+
+public class GoldenGraveRelic : Relic
+{
+
+    public override string RelicName { get; } = "Relic_GoldenGrave";
+    public override string RelicDescription { get; } = "Relic_GoldenGrave_Description";
+    public override string IconName { get; } = "GoldenGraveRelicIcon";
+    public override Rarity RelicRarity { get; }
+    public override int ItemCost { get; } = 60;
+
+
+
+
+
+
+
+
+    public override string GetFlavorText()
+    {
+
+        return LocalizationSettings.StringDatabase.GetTable("PraiseDead_Localization").GetEntry("Relic_GoldenGrave_FlavorText").Value;
+    }
+
+    public override void OnDeath(ICombat UnitThatDied, ref bool PreventsDeath)
+    {
+
+        if (UnitThatDied.GetIsPlayerControlled() == true)
+        {
+
+            int RandomGold = UnityEngine.Random.Range(5, 11);
+            BattleAreaController.Instance.DisplayGoldPopup(RandomGold);
+            DataManager.Instance.PlayerData.StatGoldEarned = DataManager.Instance.PlayerData.StatGoldEarned + RandomGold;
+            DataManager.Instance.PlayerData.Gold = DataManager.Instance.PlayerData.Gold + RandomGold;
+            GUIController.Instance.UpdateGoldGUI(DataManager.Instance.PlayerData.Gold);
+
+            GUIController.Instance.RelicActivated(this);
+
+
+
+        }
+
+    }
+
+}
