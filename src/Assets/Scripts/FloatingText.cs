@@ -78,7 +78,7 @@ public class FloatingText : MonoBehaviour
         Destroy(gameObject);
     }
 
-    public void InitFloatText(string TextString, bool IsACrit)
+    public void InitFloatText(string TextString, bool IsACrit = false)
     {
         TMP_Text textComponent = GetComponent<TextMeshPro>() as TMP_Text;
         textComponent ??= GetComponent<TextMeshProUGUI>() as TMP_Text;

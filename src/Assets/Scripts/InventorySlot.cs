@@ -55,7 +55,7 @@ public class InventorySlot : MonoBehaviour, IPointerDownHandler, IPointerEnterHa
     }
 
     
-    public void DisableThisSlot(bool DisableState, bool RarityColors)
+    public void DisableThisSlot(bool DisableState, bool RarityColors = false)
     {
         IsDisabled = DisableState;
 

@@ -952,7 +952,7 @@ public class LabController : MonoBehaviour
         UpdateStatPreview(ThisMonster, true, false);
     }
 
-    public void UpdateStatPreview(Monster ThisMonster, bool ShowParts, bool OnlyUpdateStats)
+    public void UpdateStatPreview(Monster ThisMonster = null, bool ShowParts = false, bool OnlyUpdateStats = false)
     {
         Debug.Log("trying to update stat preview!");
 

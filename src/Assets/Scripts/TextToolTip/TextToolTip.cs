@@ -11,7 +11,7 @@ public class TextToolTip : MonoBehaviour
     public float MaxWidth = 120f; // Maximum width of the tooltip in pixels
 
     bool isTooltipTextSet = false;
-    public void SetTooltipText(string text, Vector2 Location, bool DisplayLeft)
+    public void SetTooltipText(string text, Vector2 Location, bool DisplayLeft = false)
     {
         background.transform.position = Location;
 

@@ -25,7 +25,7 @@ public class RandomPartGenerator
     }
 
 
-    public Part GenerateRandomPart(Rarity PartRarity, bool DemonPart)
+    public Part GenerateRandomPart(Rarity PartRarity, bool DemonPart = false)
     {
         PartLocation NewPartLocation;
 

@@ -1,0 +1,106 @@
+// The boot objects the built game starts with; they persist across scenes (their own Awake marks them).
+using System.Collections.Generic;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace PraiseTheDead.Host
+{
+    public static class Boot
+    {
+        public static void Create()
+        {
+            new GameObject("SteamManager").AddComponent<SteamManager>();
+            Data();
+            Game();
+            Options();
+            new GameObject("MetaProgressionManager").AddComponent<MetaProgressionManager>();
+            var fade = Kit.Canvas("FadeCanvas").AddComponent<FadeCanvas>();
+            fade.FadeImage = Kit.Image("FadeImage", fade.transform, 0, 0, Screen.width, Screen.height);
+            fade.FadeImage.color = Color.black;
+            Tooltips();
+        }
+
+        static void Data()
+        {
+            var data = new GameObject("DataManager").AddComponent<DataManager>();
+            data.PlayerData = new PlayerData();
+            data.GameData = new GameData();
+            data.GameData.PraiseDeadGameData = Resources.Load<TextAsset>("PraiseDeadGameData");
+        }
+
+        /// <summary>The GameManager's inspector data: days, rarity colours, the enemy prefabs.</summary>
+        static void Game()
+        {
+            var gm = new GameObject("GameManager").AddComponent<GameManager>();
+            // Challenge budget for each of the 21 days; -1, -2, -3 are the boss days 7, 14 and 21.
+            gm.ChallengeRating = new List<int> { 3, 4, 5, 6, 7, 8, -1, 9, 10, 11, 12, 13, 14, -2, 15, 16, 17, 18, 19, 20, -3 };
+            gm.CommonColor = new Color(0.8f, 0.8f, 0.8f);
+            gm.UncommonColor = new Color(0.2f, 0.8f, 0.2f);
+            gm.RareColor = new Color(0.2f, 0.4f, 1f);
+            gm.LegendaryColor = new Color(1f, 0.6f, 0f);
+            gm.EpicColor = new Color(0.7f, 0.2f, 0.9f);
+            gm.Demo = false;
+            // Prefabs.Enemies(gm);
+        }
+
+        static void Options()
+        {
+            var canvas = Kit.Canvas("OptionsCanvas");
+            var o = canvas.AddComponent<OptionsMenuController>();
+            o.Menu = Kit.Ui("SettingsMenu", canvas.transform, 0, 0, 800, 600, active: false);
+            o.Escape = Kit.Ui("EscapeMenu", canvas.transform, 0, 0, 400, 400, active: false);
+            var m = o.Menu.transform;
+            o.ResolutionDropDown = Dropdown("Resolution", m, 200, "1920x1080", "1280x720", "640x360");
+            o.ResolutionDropDown.onValueChanged.AddListener(o.ResolutionsDropdownChange);
+            o.FrameRateDropDown = Dropdown("FrameRate", m, 150, "30", "60", "120", "144", "240");
+            o.FrameRateDropDown.onValueChanged.AddListener(o.FramerateDropdownChange);
+            o.WindowDropDown = Dropdown("WindowMode", m, 100, "Full Screen", "Window", "Borderless");
+            o.WindowDropDown.onValueChanged.AddListener(o.WindowModeDropdownChange);
+            o.LanguageDropDown = Dropdown("Language", m, 50, "English", "Chinese", "Spanish", "French", "Czech", "German", "TradChinese");
+            o.LanguageDropDown.onValueChanged.AddListener(o.LanguageDropdownChange);
+            o.VSyncToggle = Kit.Ui("VSync", m, 0, 0).AddComponent<Toggle>();
+            o.VSyncToggle.onValueChanged.AddListener(o.VSYNCToggleChange);
+            o.QuickCompost = Kit.Ui("QuickCompost", m, 0, -50).AddComponent<Toggle>();
+            o.QuickCompost.onValueChanged.AddListener(o.QuickCompostToggleChange);
+            o.MasterVolumeSlider = Kit.Ui("MasterVolume", m, 0, -100).AddComponent<Slider>();
+            o.MasterVolumeSlider.onValueChanged.AddListener(o.MasterVolumeSliderChange);
+            o.MasterVolumeText = Kit.Text("MasterVolumeText", m, "", 200, -100);
+            o.MusicVolumeSlider = Kit.Ui("MusicVolume", m, 0, -150).AddComponent<Slider>();
+            o.MusicVolumeSlider.onValueChanged.AddListener(o.MusicVolumeSliderChange);
+            o.MusicVolumeText = Kit.Text("MusicVolumeText", m, "", 200, -150);
+            o.EffectVolumeSlider = Kit.Ui("EffectVolume", m, 0, -200).AddComponent<Slider>();
+            o.EffectVolumeSlider.onValueChanged.AddListener(o.EffectVolumeSliderChange);
+            o.EffectVolumeText = Kit.Text("EffectVolumeText", m, "", 200, -200);
+            Kit.Button("Return", m, o.ReturnButton, "Return", 0, -260);
+            var e = o.Escape.transform;
+            Kit.Button("Resume", e, o.ReturnEscapeMenu, "Resume", 0, 100);
+            Kit.Button("EscapeSettings", e, o.SettingsMenuEscape, "Settings", 0, 50);
+            Kit.Button("EscapeMainMenu", e, o.MainMenuEscape, "Main Menu", 0, 0);
+            Kit.Button("EscapeExit", e, o.EscapeExit, "Exit", 0, -50);
+        }
+
+        static TMP_Dropdown Dropdown(string name, Transform parent, float y, params string[] options)
+        {
+            var d = Kit.Ui(name, parent, 0, y).AddComponent<TMP_Dropdown>();
+            foreach (var s in options) d.options.Add(new TMP_Dropdown.OptionData(s));
+            d.captionText = Kit.Text("Label", d.transform, options[0]);
+            return d;
+        }
+
+        /// <summary>The tooltips the code finds by name, on a canvas that stays across scenes.</summary>
+        static void Tooltips()
+        {
+            var canvas = Kit.Canvas("TooltipCanvas");
+            Object.DontDestroyOnLoad(canvas);
+            var c = canvas.transform;
+            Kit.Ui("TextToolTip", c).AddComponent<TextToolTip>().AutoWire("background");
+            Kit.Ui("PartTooltip", c).AddComponent<PartToolTip>().AutoWire("ToolTip");
+            Kit.Ui("WeaponToolTIp", c).AddComponent<WeaponToolTip>().AutoWire("background");
+            Kit.Ui("ArmorToolTip", c).AddComponent<ArmorToolTip>().AutoWire("background");
+            Kit.Ui("ZombieTooltip", c).AddComponent<ZombieToolTip>().AutoWire("ToolTip");
+            Kit.Ui("RelicToolTip_New", c).AddComponent<RelicToolTip_New>().AutoWire("background");
+            Kit.Ui("MonsterCardToolTip", c).AddComponent<MonsterCardTooltip>().AutoWire("Tooltip");
+        }
+    }
+}

@@ -1,0 +1,13 @@
+// The Bear scene.
+using UnityEngine;
+
+namespace PraiseTheDead.Host
+{
+    public static partial class Scenes
+    {
+        static void Bear()
+        {
+            Kit.Canvas("Canvas");
+        }
+    }
+}

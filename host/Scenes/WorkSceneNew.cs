@@ -1,0 +1,13 @@
+// The WorkSceneNew scene.
+using UnityEngine;
+
+namespace PraiseTheDead.Host
+{
+    public static partial class Scenes
+    {
+        static void WorkSceneNew()
+        {
+            Kit.Canvas("Canvas");
+        }
+    }
+}

@@ -1,0 +1,4 @@
+//Imported by MonsterCard and MonsterCardTooltip; nothing in it is used.
+namespace Assets.Scripts.Monster.Relic.Flasks
+{
+}
