@@ -18,7 +18,6 @@ namespace PraiseTheDead.Host
             var fade = Kit.Canvas("FadeCanvas").AddComponent<FadeCanvas>();
             fade.FadeImage = Kit.Image("FadeImage", fade.transform, 0, 0, Screen.width, Screen.height);
             fade.FadeImage.color = Color.black;
-            Tooltips();
         }
 
         static void Data()
@@ -41,9 +40,10 @@ namespace PraiseTheDead.Host
             gm.LegendaryColor = new Color(1f, 0.6f, 0f);
             gm.EpicColor = new Color(0.7f, 0.2f, 0.9f);
             gm.Demo = false;
-            // Prefabs.Enemies(gm);
+            Prefabs.Enemies(gm);
         }
 
+        /// <summary>The settings panel and the escape menu, their widgets wired to the controller's handlers.</summary>
         static void Options()
         {
             var canvas = Kit.Canvas("OptionsCanvas");
@@ -51,48 +51,52 @@ namespace PraiseTheDead.Host
             o.Menu = Kit.Ui("SettingsMenu", canvas.transform, 0, 0, 800, 600, active: false);
             o.Escape = Kit.Ui("EscapeMenu", canvas.transform, 0, 0, 400, 400, active: false);
             var m = o.Menu.transform;
-            o.ResolutionDropDown = Dropdown("Resolution", m, 200, "1920x1080", "1280x720", "640x360");
-            o.ResolutionDropDown.onValueChanged.AddListener(o.ResolutionsDropdownChange);
-            o.FrameRateDropDown = Dropdown("FrameRate", m, 150, "30", "60", "120", "144", "240");
-            o.FrameRateDropDown.onValueChanged.AddListener(o.FramerateDropdownChange);
-            o.WindowDropDown = Dropdown("WindowMode", m, 100, "Full Screen", "Window", "Borderless");
-            o.WindowDropDown.onValueChanged.AddListener(o.WindowModeDropdownChange);
-            o.LanguageDropDown = Dropdown("Language", m, 50, "English", "Chinese", "Spanish", "French", "Czech", "German", "TradChinese");
-            o.LanguageDropDown.onValueChanged.AddListener(o.LanguageDropdownChange);
-            o.VSyncToggle = Kit.Ui("VSync", m, 0, 0).AddComponent<Toggle>();
+            o.ResolutionDropDown = Dropdown("Resolution", m, 200, o.ResolutionsDropdownChange, "1920x1080", "1280x720", "640x360");
+            o.FrameRateDropDown = Dropdown("FrameRate", m, 150, o.FramerateDropdownChange, "30", "60", "120", "144", "240");
+            o.WindowDropDown = Dropdown("WindowMode", m, 100, o.WindowModeDropdownChange, "Full Screen", "Window", "Borderless");
+            o.LanguageDropDown = Dropdown("Language", m, 50, o.LanguageDropdownChange, "English", "Chinese", "Spanish", "French", "Czech", "German", "TradChinese");
+            o.VSyncToggle = Widget<Toggle>("VSync", m, 0, "VSync");
             o.VSyncToggle.onValueChanged.AddListener(o.VSYNCToggleChange);
-            o.QuickCompost = Kit.Ui("QuickCompost", m, 0, -50).AddComponent<Toggle>();
+            o.QuickCompost = Widget<Toggle>("QuickCompost", m, -50, "Quick Compost");
             o.QuickCompost.onValueChanged.AddListener(o.QuickCompostToggleChange);
-            o.MasterVolumeSlider = Kit.Ui("MasterVolume", m, 0, -100).AddComponent<Slider>();
+            o.MasterVolumeSlider = Widget<Slider>("MasterVolume", m, -100, "Master Volume");
             o.MasterVolumeSlider.onValueChanged.AddListener(o.MasterVolumeSliderChange);
             o.MasterVolumeText = Kit.Text("MasterVolumeText", m, "", 200, -100);
-            o.MusicVolumeSlider = Kit.Ui("MusicVolume", m, 0, -150).AddComponent<Slider>();
+            o.MusicVolumeSlider = Widget<Slider>("MusicVolume", m, -150, "Music Volume");
             o.MusicVolumeSlider.onValueChanged.AddListener(o.MusicVolumeSliderChange);
             o.MusicVolumeText = Kit.Text("MusicVolumeText", m, "", 200, -150);
-            o.EffectVolumeSlider = Kit.Ui("EffectVolume", m, 0, -200).AddComponent<Slider>();
+            o.EffectVolumeSlider = Widget<Slider>("EffectVolume", m, -200, "Effects Volume");
             o.EffectVolumeSlider.onValueChanged.AddListener(o.EffectVolumeSliderChange);
             o.EffectVolumeText = Kit.Text("EffectVolumeText", m, "", 200, -200);
             Kit.Button("Return", m, o.ReturnButton, "Return", 0, -260);
             var e = o.Escape.transform;
             Kit.Button("Resume", e, o.ReturnEscapeMenu, "Resume", 0, 100);
-            Kit.Button("EscapeSettings", e, o.SettingsMenuEscape, "Settings", 0, 50);
-            Kit.Button("EscapeMainMenu", e, o.MainMenuEscape, "Main Menu", 0, 0);
-            Kit.Button("EscapeExit", e, o.EscapeExit, "Exit", 0, -50);
+            Kit.Button("Settings", e, o.SettingsMenuEscape, "Settings", 0, 50);
+            Kit.Button("Main Menu", e, o.MainMenuEscape, "Main Menu", 0, 0);
+            Kit.Button("Exit", e, o.EscapeExit, "Exit", 0, -50);
         }
 
-        static TMP_Dropdown Dropdown(string name, Transform parent, float y, params string[] options)
+        /// <summary>A settings widget (toggle, slider, dropdown) with its label on the left.</summary>
+        static T Widget<T>(string name, Transform parent, float y, string label) where T : Component
         {
-            var d = Kit.Ui(name, parent, 0, y).AddComponent<TMP_Dropdown>();
+            var g = Kit.Ui(name, parent, 0, y, 160, 40);
+            Kit.Text("Label", g.transform, label, -250, 0);
+            return g.AddComponent<T>();
+        }
+
+        static TMP_Dropdown Dropdown(string name, Transform parent, float y, UnityEngine.Events.UnityAction<int> onChange, params string[] options)
+        {
+            var d = Widget<TMP_Dropdown>(name, parent, y, name);
             foreach (var s in options) d.options.Add(new TMP_Dropdown.OptionData(s));
-            d.captionText = Kit.Text("Label", d.transform, options[0]);
+            d.captionText = Kit.Text("Caption", d.transform, options[0]);
+            d.onValueChanged.AddListener(onChange);
             return d;
         }
 
-        /// <summary>The tooltips the code finds by name, on a canvas that stays across scenes.</summary>
-        static void Tooltips()
+        /// <summary>The tooltips the code finds by name, which every scene holds on a canvas of its own.</summary>
+        public static void Tooltips()
         {
             var canvas = Kit.Canvas("TooltipCanvas");
-            Object.DontDestroyOnLoad(canvas);
             var c = canvas.transform;
             Kit.Ui("TextToolTip", c).AddComponent<TextToolTip>().AutoWire("background");
             Kit.Ui("PartTooltip", c).AddComponent<PartToolTip>().AutoWire("ToolTip");

@@ -84,7 +84,9 @@ namespace PraiseTheDead.Host
             var g = Ui(name, parent, x, y, w, h);
             g.AddComponent<Image>();
             var b = g.AddComponent<Button>();
-            if (onClick != null) b.onClick.AddListener(onClick);
+            // A handler on a scene object is a persistent call, which Instantiate keeps pointing at the copy.
+            if (onClick?.Target is UnityEngine.Object o && !onClick.Method.Name.Contains('<')) b.onClick.AddPersistentListener(o, onClick.Method.Name);
+            else if (onClick != null) b.onClick.AddListener(onClick);
             Text("Text", g.transform, label ?? name, 0, 0, w, h);
             return b;
         }

@@ -49,7 +49,9 @@ namespace PraiseTheDead.Host
                         Click(Find(Rest(words, 1, words.Length - (right ? 1 : 0))), right ? 1 : 0); break;
                     case "drag": Drag(words); break;
                     case "type": Type(Find(Arg(words, 1)), string.Join(" ", words.Skip(2))); break;
-                    case "choose": Choose(Find(Arg(words, 1)), Arg(words, 2)); break;
+                    case "choose":
+                        int at = Enumerable.Range(2, Math.Max(0, words.Length - 2)).FirstOrDefault(i => TryFind(Rest(words, 1, i)) != null);
+                        Choose(Find(Rest(words, 1, at > 0 ? at : 2)), Rest(words, at > 0 ? at : 2, words.Length)); break;
                     case "wait": Wait(float.Parse(Arg(words, 1), System.Globalization.CultureInfo.InvariantCulture)); break;
                     case "screen": Out.Write(Screen()); break;
                     case "quit": Engine.Quit(); break;
@@ -65,9 +67,22 @@ namespace PraiseTheDead.Host
         static string Rest(string[] w, int from, int to) => from < to ? string.Join(" ", w[from..to]) : Arg(w, from);
         static T Parse<T>(string s) where T : struct => Enum.TryParse<T>(s, true, out var v) ? v : throw new CommandError($"Unknown {typeof(T).Name}: {s}");
 
-        /// <summary>An active object by name, or by a path Parent/Child.</summary>
-        public static GameObject Find(string name)
-            => GameObject.Find(name) ?? throw new CommandError($"Unknown name: {name}");
+        /// <summary>An active object by name, or by a path Parent/Child; NAME#n is the n-th of that name.</summary>
+        public static GameObject Find(string name) => TryFind(name) ?? throw new CommandError($"Unknown name: {name}");
+
+        static GameObject TryFind(string name)
+        {
+            int hash = name.LastIndexOf('#'), n = 1;
+            if (hash > 0 && int.TryParse(name[(hash + 1)..], out n)) name = name[..hash]; else n = 1;
+            var parts = name.Split('/');
+            return Engine.AllObjects().Where(g => g.activeInHierarchy && Path(g.transform).EndsWith(name) && PathMatches(g.transform, parts))
+                .Skip(n - 1).FirstOrDefault();
+        }
+        static bool PathMatches(Transform t, string[] parts)
+        {
+            for (int i = parts.Length - 1; i >= 0; i--, t = t.parent) if (t == null || t.name != parts[i]) return false;
+            return true;
+        }
 
         public void Key(KeyCode k)
         {
@@ -127,7 +142,7 @@ namespace PraiseTheDead.Host
 
         public void Click(GameObject g, int button)
         {
-            if (hovered != g) Hover(g);
+            if (hovered != g) { Hover(g); Frames(1); }
             Input.PressMouse(button);
             Engine.BeforeUpdate.Add(() =>
             {
@@ -150,7 +165,7 @@ namespace PraiseTheDead.Host
         {
             for (int i = 2; i < w.Length; i++)
             {
-                GameObject a = GameObject.Find(Rest(w, 1, i)), b = GameObject.Find(Rest(w, i, w.Length));
+                GameObject a = TryFind(Rest(w, 1, i)), b = TryFind(Rest(w, i, w.Length));
                 if (a != null && b != null) { Drag(a, b); return; }
             }
             Find(Rest(w, 1, w.Length));
@@ -161,20 +176,20 @@ namespace PraiseTheDead.Host
         {
             if (hovered != from) { Hover(from); Frames(1); }
             Input.PressMouse(0);
-            Engine.BeforeUpdate.Add(() => Execute<IPointerDownHandler>(from, h => h.OnPointerDown(Data(0, from))));
+            Engine.BeforeUpdate.Add(() => { Execute<IPointerDownHandler>(from, h => h.OnPointerDown(Data(0, from))); Message(from, "OnMouseDown"); });
             Frames(1);
             Vector3 a = ScreenPoint(from), b = ScreenPoint(to);
             for (int i = 1; i <= 4; i++) { Input.mousePosition = Vector3.Lerp(a, b, i / 4f); Frames(1); }
             Hover(to); Frames(1);
             Input.ReleaseMouse(0);
-            Engine.BeforeUpdate.Add(() => Execute<IPointerUpHandler>(from, h => h.OnPointerUp(Data(0, to))));
+            Engine.BeforeUpdate.Add(() => { Execute<IPointerUpHandler>(from, h => h.OnPointerUp(Data(0, to))); Message(from, "OnMouseUp"); });
             Frames(20);
         }
 
         public void Type(GameObject g, string text)
         {
             var field = g.GetComponent<TMP_InputField>() ?? throw new CommandError($"{g.name} is no input field");
-            field.text = text; Frames(2);
+            field.text = text; field.onEndEdit.Invoke(text); Frames(2);
         }
 
         /// <summary>Sets a dropdown (by option text or index), a slider (a number) or a toggle (on/off).</summary>

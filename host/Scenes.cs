@@ -1,4 +1,5 @@
 // The scenes the game loads, built in code as the engine's scene files would hold them.
+using System.Linq;
 using UnityEngine;
 using UnityEngine.StandIn;
 
@@ -21,6 +22,11 @@ namespace PraiseTheDead.Host
             Engine.Scenes["Bear"] = Bear;
             Engine.Scenes["BlackSmith"] = BlackSmith;
             Engine.Scenes["Demonologist"] = Demonologist;
+            foreach (var name in Engine.Scenes.Keys.ToList())
+            {
+                var build = Engine.Scenes[name];
+                Engine.Scenes[name] = () => { build(); Boot.Tooltips(); };
+            }
         }
 
         static void Intro()

@@ -1,4 +1,4 @@
-// The Bear scene.
+// The Bear scene (GameLocation.Witch): the bear's shelf of relics for gold.
 using UnityEngine;
 
 namespace PraiseTheDead.Host
@@ -7,7 +7,12 @@ namespace PraiseTheDead.Host
     {
         static void Bear()
         {
-            Kit.Canvas("Canvas");
+            var c = Kit.Canvas("Canvas").transform;
+            var shop = Kit.Ui("BearShopManager", c).AddComponent<BearShopManager>();
+            shop.MainInventory = Slots.Inventory("RelicShelf", c, 0, 0, 5, 1, 80);
+            shop.GoldTextPrefab = Slots.PriceLabelPrefab();
+            Kit.Image("Bear", c, 0, 300, 300, 250).gameObject.AddComponent<RelicBearToolTip>();
+            Kit.Ui("WitchController", c, 0, -300, 600, 200).AddComponent<WitchController>().AutoWire();
         }
     }
 }

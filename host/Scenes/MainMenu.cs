@@ -31,6 +31,7 @@ namespace PraiseTheDead.Host
             menu.DemoWarning = Kit.Text("DemoWarning", c, "Demo", 0, 450).gameObject;
             menu.DemoWarning.SetActive(false);
             var welcome = Kit.Ui("DemoWelcome", c, 0, 0, 600, 300, active: false).AddComponent<DemoWelcome>();
+            menu.DemoWelcome = welcome.gameObject;
             Kit.Text("WelcomeText", welcome.transform, "Welcome to the Praise the Dead demo!", 0, 50, 500);
             Kit.Button("OK", welcome.transform, welcome.OKButton, "OK", 0, -100);
         }
@@ -61,7 +62,11 @@ namespace PraiseTheDead.Host
         static GameObject MetaProgressionPanel(Transform c)
         {
             var g = Kit.Ui("MetaProgPanel", c, 0, 0, 1600, 900);
-            var p = g.AddComponent<MetaprogressionPanel>().AutoWire();
+            var p = g.AddComponent<MetaprogressionPanel>();
+            p.SoulsAvailableText = Kit.Text("SoulsAvailableText", g.transform, "", 0, 400);
+            p.UpgradeName = Kit.Text("UpgradeName", g.transform, "", -400, -300, 600);
+            p.UpgradeDescription = Kit.Text("UpgradeDescription", g.transform, "", -400, -350, 600, 60);
+            p.UpgradeCost = Kit.Text("UpgradeCost", g.transform, "", -400, -400, 600);
             var upgrades = typeof(MetaProgression).Assembly.GetTypes()
                 .Where(t => t.IsSubclassOf(typeof(MetaProgression)) && !t.IsAbstract)
                 .Select(t => (MetaProgression)Activator.CreateInstance(t)).OrderBy(u => u.UpgradeCost).ThenBy(u => u.UpgradeName).ToList();

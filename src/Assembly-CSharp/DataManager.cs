@@ -80,10 +80,10 @@ public class DataManager : MonoBehaviour
             OptionsMenuController.Instance.SaveSettings();
         }
         yield return Timing.WaitUntilDone(Timing.RunCoroutine(FadeCanvas.Instance._FadeOut()));
+        GameManager.Instance.LoadllDayEventsIntoList();
         yield return Timing.WaitUntilDone(GameManager.Instance._SetGameToSavedState());
         GUIController.Instance.RefreshToolbarGUI();
         GameData.LoadAllGameData();
-        GameManager.Instance.LoadllDayEventsIntoList();
         GameManager.Instance.LoadAllRelicsIntoList();
         yield return Timing.WaitUntilDone(Timing.RunCoroutine(FadeCanvas.Instance._FadeIn()));
 

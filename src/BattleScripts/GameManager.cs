@@ -437,7 +437,7 @@ public class GameManager : MonoBehaviour
         GUIController.Instance.RelicHolder.SetActive(true);
         GUIController.Instance.HelpButton.SetActive(true);
 
-        GUIController.Instance.EndTurnButton.GetComponentInChildren<TextMeshProUGUI>().text = LocalizationSettings.StringDatabase.GetTable("PraiseDead_Localization").GetEntry("GUI_Toolbar_EndTownPhase").Value;
+        GUIController.Instance.EndTurnButton.GetComponentInChildren<TextMeshProUGUI>(true).text = LocalizationSettings.StringDatabase.GetTable("PraiseDead_Localization").GetEntry("GUI_Toolbar_EndTownPhase").Value;
         GUIController.Instance.ReturnToTownButton.SetActive(false);
         GUIController.Instance.EndTurnButton.SetActive(true);
 
@@ -751,7 +751,7 @@ public class GameManager : MonoBehaviour
 
         DataManager.Instance.PlayerData.DayNumber++;
 
-        GUIController.Instance.EndTurnButton.GetComponentInChildren<TextMeshProUGUI>().text = LocalizationSettings.StringDatabase.GetTable("PraiseDead_Localization").GetEntry("GUI_Toolbar_EndTownPhase").Value;
+        GUIController.Instance.EndTurnButton.GetComponentInChildren<TextMeshProUGUI>(true).text = LocalizationSettings.StringDatabase.GetTable("PraiseDead_Localization").GetEntry("GUI_Toolbar_EndTownPhase").Value;
 
 
         yield return Timing.WaitUntilDone(Timing.RunCoroutine(_LoadTown()));

@@ -164,6 +164,7 @@ namespace UnityEngine.Localization.Settings
         private static Locale selectedLocale = availableLocales.GetLocale("en");
 
         public static event Action<Locale> SelectedLocaleChanged;
+        internal static void Reset() { selectedLocale = availableLocales.GetLocale("en"); SelectedLocaleChanged = null; }
 
         public static LocalizedStringDatabase StringDatabase => stringDatabase;
 

@@ -12,6 +12,7 @@ namespace DarkTonic.MasterAudio
         private static float masterVolumeLevel = 1f;
         private static float playlistMasterVolume = 1f;
         private static readonly Dictionary<string, float> busVolumes = new Dictionary<string, float>();
+        internal static void Reset() { masterVolumeLevel = playlistMasterVolume = 1f; busVolumes.Clear(); }
 
         public static float MasterVolumeLevel
         {

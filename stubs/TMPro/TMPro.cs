@@ -59,6 +59,7 @@ namespace TMPro
         [SerializeField] string m_Text = "";
         public TMP_Text textComponent;
         public SubmitEvent onValueChanged { get; set; } = new SubmitEvent();
+        public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
         public string text { get => m_Text; set { m_Text = value ?? ""; if (textComponent != null) textComponent.text = m_Text; onValueChanged.Invoke(m_Text); } }
     }
 }

@@ -9,13 +9,25 @@ namespace UnityEngine.Events
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
 
+    [Serializable] public class PersistentCall { public Object target; public string method; public object argument; }
+
+    [Serializable]
     public class UnityEvent
     {
         [NonSerialized] readonly List<UnityAction> listeners = new List<UnityAction>();
+        // Calls wired in the inspector: Instantiate copies them, with their targets remapped to the clone.
+        [SerializeField] List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
+        public void AddPersistentListener(Object target, string method, object argument = null) => m_PersistentCalls.Add(new PersistentCall { target = target, method = method, argument = argument });
         public void AddListener(UnityAction a) => listeners.Add(a);
         public void RemoveListener(UnityAction a) => listeners.Remove(a);
         public void RemoveAllListeners() => listeners.Clear();
-        public void Invoke() { foreach (var a in listeners.ToArray()) a(); }
+        public void Invoke()
+        {
+            foreach (var c in m_PersistentCalls.ToArray())
+                if (c.target != null && c.argument != null) c.target.GetType().GetMethod(c.method).Invoke(c.target, new[] { c.argument });
+                else if (c.target != null) ((UnityAction)Delegate.CreateDelegate(typeof(UnityAction), c.target, c.method))();
+            foreach (var a in listeners.ToArray()) a();
+        }
     }
     public class UnityEvent<T0>
     {
@@ -87,8 +99,8 @@ namespace UnityEngine.UI
 
     public class Button : Selectable, IPointerClickHandler
     {
-        public class ButtonClickedEvent : UnityEvent { }
-        public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+        [Serializable] public class ButtonClickedEvent : UnityEvent { }
+        [field: SerializeField] public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
         public void OnPointerClick(PointerEventData eventData)
         {
             if (eventData.button == PointerEventData.InputButton.Left && isActiveAndEnabled && interactable) onClick.Invoke();

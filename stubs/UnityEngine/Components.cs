@@ -70,6 +70,7 @@ namespace UnityEngine
             width = w; height = h; fullScreenMode = mode;
             Debug.Log($"[Screen] {w}x{h} {mode}");
         }
+        internal static void Reset() { width = 1920; height = 1080; fullScreenMode = FullScreenMode.ExclusiveFullScreen; }
     }
 
     public static class Cursor { public static bool visible { get; set; } = true; }

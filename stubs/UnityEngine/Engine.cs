@@ -44,7 +44,9 @@ namespace UnityEngine.StandIn
             roots.Clear(); behaviours.Clear(); awoken.Clear(); started.Clear(); pendingAwake.Clear(); pendingDestroy.Clear();
             delayedDestroy.Clear(); coroutines.Clear(); sceneRequests.Clear(); BeforeUpdate.Clear(); Log.Clear();
             loading = 0; ActiveScene = ""; QuitRequested = false; BuildingAssets = false;
-            Time.Reset(); Input.Reset();
+            Time.Reset(); Input.Reset(); Screen.Reset();
+            Application.targetFrameRate = -1; QualitySettings.vSyncCount = 1;
+            UnityEngine.Localization.Settings.LocalizationSettings.Reset(); DarkTonic.MasterAudio.MasterAudio.Reset();
             ResetHooks?.Invoke();
         }
         public static event Action ResetHooks;

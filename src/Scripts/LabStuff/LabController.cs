@@ -368,7 +368,7 @@ public class LabController : MonoBehaviour
                 UpdateStatPreview(PreviewMonster, false, false);
             }
 
-            DataManager.Instance.AddItemToPlayerInventory(FromItem);
+            if (MonsterUpForRepair != null) DataManager.Instance.AddItemToPlayerInventory(FromItem);
 
             return true;
         }
@@ -474,6 +474,7 @@ public class LabController : MonoBehaviour
             MonsterUpForRepair.MonsterBody.ReplacePartAtIndex(MonsterUpForRepair.MonsterBody.BodyParts.IndexOf((Part)FromItem), (Part)ToItem);
             DataManager.Instance.RemoveItemFromPlayerInventory(ToItem);
             DataManager.Instance.AddItemToPlayerInventory(FromItem);
+            UpdateStatPreview(MonsterUpForRepair, true, true);
             return true;
         }
 

@@ -560,6 +560,7 @@ public class BattleAreaController : MonoBehaviour
                             GUIController.Instance.FlashText(GUIController.Instance.EnergyText);
                         }
                         MasterAudio.PlaySound("ErrorNoise");
+                        SelectedSpell = null;
                         UnselectAllSpells();
                     }
                     

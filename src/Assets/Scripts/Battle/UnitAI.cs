@@ -416,6 +416,12 @@ public class UnitAI : MonoBehaviour, ICombat
 
     public void Heal(float Amount)
     {
+        //The dead are disabled by the BattleAreaController (a relic preventing the death heals before that)
+        if (!enabled)
+        {
+            return;
+        }
+
         float HealAmount = Mathf.Min(Amount, ThisMonster.MonsterHealthMax - ThisMonster.MonsterHealth);
         if (HealAmount <= 0)
         {

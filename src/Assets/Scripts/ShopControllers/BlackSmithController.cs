@@ -111,7 +111,7 @@ public class BlackSmithController : MonoBehaviour
                 DataManager.Instance.Save();
             }
             else
-            if (PlayerInventory.MouseIsWithinThisInventory) // only act if we aren't releasing the item outside of a valid inventory.
+            if (PlayerInventory.MouseIsWithinThisInventory && PlayerInventory.HoveredSlot != null) // only act if we aren't releasing the item outside of a valid inventory.
             {
                 if (PlayerInventory.HoveredSlot.Item == null) //don't swap being held item with nothing in the hovered slot.
                 {

@@ -109,6 +109,7 @@ public class DemonologistManager : MonoBehaviour
             float attributeGain = tradeOptions[(attribute, totalItems)];  
             ApplyAttributeGain(attribute, attributeGain);
             RemoveTradedItems(totalItems, attribute);
+            SetDisabledStateOnInventories();
             MasterAudio.PlaySoundAndForget("Coin");
             GUIController.Instance.RefreshToolbarGUI();
             DataManager.Instance.Save();

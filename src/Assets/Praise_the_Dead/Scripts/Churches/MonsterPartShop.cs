@@ -423,6 +423,7 @@ public class MonsterPartShop : MonoBehaviour
 
                 GameObject parentObject = MonsterShopInventory.AllInventorySlots.First(x => x.GetComponent<InventorySlot>().Item == item); //refind the slot
                 DataManager.Instance.PlayerData.LockedSlots.First(x => x.ThisItem.ItemID == (item as Part).ItemID).Lockicon = Instantiate(LockPrefab, parentObject.transform);
+                DataManager.Instance.PlayerData.LockedSlots.First(x => x.ThisItem.ItemID == (item as Part).ItemID).index = MonsterShopInventory.AllInventorySlots.IndexOf(parentObject);
 
                 parentObject.GetComponent<InventorySlot>().DisableThisSlot(true);
             }
