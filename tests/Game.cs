@@ -26,9 +26,16 @@ namespace PraiseTheDead.Tests
         }
         readonly int booted;
 
+        /// <summary>Runs typed commands; a command the host reports as unknown fails the test.</summary>
         public string Run(params string[] commands)
         {
-            foreach (var c in commands) Player.Run(c);
+            foreach (var c in commands)
+            {
+                int before = Out.GetStringBuilder().Length;
+                Player.Run(c);
+                var said = Out.ToString().Substring(before);
+                if (said.Contains("Unknown ") || said.Contains("Missing argument")) throw new Xunit.Sdk.XunitException($"{c}: {said}");
+            }
             return Out.ToString();
         }
         public string Screen() => Player.Screen();

@@ -1,4 +1,4 @@
-using System.IO;
+using UnityEngine.StandIn;
 using Xunit;
 
 namespace PraiseTheDead.Tests
@@ -6,26 +6,23 @@ namespace PraiseTheDead.Tests
     public class StartTests
     {
         [Fact]
-        public void AnyKeyFadesFromTheIntroToTheMainMenu()
+        public void AnyKeyFadesFromTheIntroToTheMainMenuWhoseExitEndsTheProgram()
         {
             using var g = new Game();
             Assert.Contains("scene Intro", g.Screen());
             g.Run("key Space", "wait 1");
+            g.Player.Run("click Nowhere"); g.Player.Run("jump");
+            var output = g.Out.ToString();
             var screen = g.Screen();
             Assert.Contains("scene MainMenu", screen);
             Assert.Contains("New Game", screen);
             Assert.DoesNotContain("Continue", screen);
             Assert.True(g.Logged("MetalHit1"));
-            Assert.Empty(g.Errors);
-        }
-
-        [Fact]
-        public void UnknownNamesAndCommandsAreReported()
-        {
-            using var g = new Game();
-            var output = g.Run("click Nowhere", "jump");
             Assert.Contains("Unknown name: Nowhere", output);
             Assert.Contains("Unknown command: jump", output);
+            Assert.False(g.Player.Run("click Exit"));
+            Assert.True(Engine.QuitRequested);
+            Assert.Empty(g.Errors);
         }
     }
 }

@@ -62,7 +62,7 @@ namespace PraiseTheDead.Tests
             using var g = WorkPhase();
             string Multipliers() => string.Join("\n", g.Screen().Split('\n').Where(l => l.Contains("Multiplier")));
             var rolled = Multipliers();
-            g.Run("key Escape", "click EscapeMainMenu", "wait 2", "click Continue", "wait 4");
+            g.Run("key Escape", "click Main Menu", "wait 2", "click Continue", "wait 4");
             Assert.Contains("scene WorkSceneNew", g.Screen());
             Assert.Equal(rolled, Multipliers());
             Assert.Equal(24, rolled.Split('\n').Length);
