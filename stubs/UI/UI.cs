@@ -50,7 +50,6 @@ namespace UnityEngine.EventSystems
         public bool fullyExited;
         public GameObject pointerEnter;
         public GameObject pointerPress;
-        public int clickCount = 1;
     }
     public interface IEventSystemHandler { }
     public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
@@ -68,15 +67,12 @@ namespace UnityEngine.UI
     {
         [SerializeField] Color m_Color = Color.white;
         public virtual Color color { get => m_Color; set => m_Color = value; }
-        public bool raycastTarget = true;
         public RectTransform rectTransform => transform as RectTransform;
     }
 
     public class Image : Graphic
     {
         public Sprite sprite;
-        public float fillAmount = 1f;
-        public bool preserveAspect;
     }
 
     [Serializable]
@@ -94,7 +90,6 @@ namespace UnityEngine.UI
     {
         public bool interactable = true;
         public ColorBlock colors = ColorBlock.defaultColorBlock;
-        public Graphic targetGraphic;
     }
 
     public class Button : Selectable, IPointerClickHandler

@@ -16,7 +16,6 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
-        public static float realtimeSinceStartup => unscaledTime;
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; private set; }
@@ -43,12 +42,10 @@ namespace UnityEngine
         public static Vector3 mousePosition { get; set; }
         public static bool GetKey(KeyCode k) => held.Contains(k);
         public static bool GetKeyDown(KeyCode k) => down.Contains(k);
-        public static bool GetKeyUp(KeyCode k) => up.Contains(k);
         public static bool GetMouseButton(int b) => mHeld[b];
         public static bool GetMouseButtonDown(int b) => mDown[b];
         public static bool GetMouseButtonUp(int b) => mUp[b];
         public static bool anyKeyDown => down.Count > 0 || mDown.Any(x => x);
-        public static bool anyKey => held.Count > 0 || mHeld.Any(x => x);
         // The host's side: a press or release takes effect for the next frame.
         public static void PressKey(KeyCode k) { if (held.Add(k)) down.Add(k); }
         public static void ReleaseKey(KeyCode k) { if (held.Remove(k)) up.Add(k); }
@@ -169,7 +166,6 @@ namespace UnityEngine
     {
         public bool isDone { get; private set; }
         public float progress => isDone ? 1f : 0f;
-        public bool allowSceneActivation { get; set; } = true;
         public event Action<AsyncOperation> completed;
         internal void Finish() { isDone = true; completed?.Invoke(this); }
     }
@@ -188,7 +184,6 @@ namespace UnityEngine
     {
         public float alpha = 1f;
         public bool interactable = true;
-        public bool blocksRaycasts = true;
     }
 
     public class Camera : Behaviour
@@ -240,7 +235,6 @@ namespace UnityEngine
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX;
     }
 
     public class RuntimeAnimatorController : Object { }
@@ -248,11 +242,6 @@ namespace UnityEngine
     {
         public RuntimeAnimatorController runtimeAnimatorController;
         public float speed = 1f;
-        readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-        public void SetTrigger(string name) => parameters[name] = true;
-        public void SetBool(string name, bool value) => parameters[name] = value;
-        public void SetFloat(string name, float value) => parameters[name] = value;
-        public void Play(string state) => parameters["state"] = state;
     }
 
     public class ParticleSystem : Component
@@ -271,7 +260,6 @@ namespace UnityEngine
     {
         public bool simulated = true;
         public Vector2 velocity;
-        public float gravityScale = 1f;
         public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force) => velocity += force;
     }
 
@@ -322,7 +310,6 @@ namespace UnityEngine.SceneManagement
     {
         public string name { get; internal set; }
         public bool IsValid() => !string.IsNullOrEmpty(name) && name == Engine.ActiveScene;
-        public bool isLoaded => IsValid();
     }
 
     public static class SceneManager
@@ -341,13 +328,12 @@ namespace UnityEngine.U2D.Animation
     {
         public string category, label;
         public void SetCategoryAndLabel(string category, string label) { this.category = category; this.label = label; }
-        public string GetLabel() => label;
     }
 }
 
 namespace UnityEngine.Rendering.PostProcessing
 {
-    public class ParameterOverride<T> { public T value; public bool overrideState; }
+    public class ParameterOverride<T> { public T value; }
     public class PostProcessEffectSettings { }
     public class Vignette : PostProcessEffectSettings { public ParameterOverride<float> smoothness = new ParameterOverride<float> { value = 0.2f }; public ParameterOverride<float> intensity = new ParameterOverride<float>(); }
     public class PostProcessProfile

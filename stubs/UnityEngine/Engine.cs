@@ -64,7 +64,6 @@ namespace UnityEngine.StandIn
                 m = k.GetMethod(name, AnyInstance | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
             return methods[(t, name)] = m;
         }
-        public static bool HasMessage(Component c, string name) => Method(c.GetType(), name) != null;
         public static void Send(Component c, string name)
         {
             var m = Method(c.GetType(), name);

@@ -11,21 +11,13 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.All)] public class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.All)] public class SerializeReference : Attribute { }
     [AttributeUsage(AttributeTargets.All, AllowMultiple = true)] public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-    [AttributeUsage(AttributeTargets.All)] public class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
-    [AttributeUsage(AttributeTargets.All)] public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-    [AttributeUsage(AttributeTargets.All)] public class TextAreaAttribute : Attribute { public TextAreaAttribute() { } public TextAreaAttribute(int a, int b) { } }
-    [AttributeUsage(AttributeTargets.All)] public class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Class)] public class CreateAssetMenuAttribute : Attribute { public string fileName; public string menuName; public int order; }
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public class RequireComponent : Attribute { public RequireComponent(Type t) { } }
-
-    public enum HideFlags { None }
 
     public class Object
     {
         internal bool destroyed;
         string objName;
         public virtual string name { get => objName; set => objName = value; }
-        public HideFlags hideFlags { get; set; }
 
         public static bool operator ==(Object a, Object b)
         {
@@ -37,7 +29,6 @@ namespace UnityEngine
         public static implicit operator bool(Object o) => !(o is null) && !o.destroyed;
         public override bool Equals(object o) => o is Object u ? this == u : (o == null && destroyed);
         public override int GetHashCode() => base.GetHashCode();
-        public int GetInstanceID() => base.GetHashCode();
         public override string ToString() => name + " (" + GetType().Name + ")";
 
         public static void Destroy(Object obj) => Destroy(obj, 0f);
@@ -211,9 +202,7 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         internal readonly List<Coroutine> coroutines = new List<Coroutine>();
-        public bool useGUILayout { get; set; }
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
-        public void StopCoroutine(Coroutine c) { if (c != null) { c.done = true; coroutines.Remove(c); } }
         public void StopAllCoroutines() { foreach (var c in coroutines) c.done = true; coroutines.Clear(); }
         public void Invoke(string method, float time) => Engine.StartCoroutine(this, InvokeLater(method, time));
         IEnumerator InvokeLater(string method, float time)
@@ -221,7 +210,6 @@ namespace UnityEngine
             yield return new WaitForSeconds(time);
             GetType().GetMethod(method, Engine.AnyInstance)?.Invoke(this, null);
         }
-        public static void print(object message) => Debug.Log(message);
     }
 
     public class Transform : Component, IEnumerable
@@ -245,18 +233,13 @@ namespace UnityEngine
         public int childCount => children.Count;
         public Transform GetChild(int i) => children[i];
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
-        public int GetSiblingIndex() => parentValue?.children.IndexOf(this) ?? 0;
         public void SetSiblingIndex(int i) { if (parentValue == null) return; var l = parentValue.children; l.Remove(this); l.Insert(Math.Min(Math.Max(i, 0), l.Count), this); }
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
         public Transform Find(string n)
         {
             Transform t = this;
             foreach (var part in n.Split('/')) { t = t.children.FirstOrDefault(c => c.name == part); if (t == null) return null; }
             return t;
         }
-        public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.parentValue) if (t == p) return true; return false; }
-        public void DetachChildren() { foreach (var c in children.ToList()) c.SetParent(null); }
 
         public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays)
@@ -282,16 +265,9 @@ namespace UnityEngine
         }
         public Vector3 localScale { get => localScaleValue; set => localScaleValue = value; }
         public Vector3 lossyScale => parentValue == null ? localScaleValue : Vector3.Scale(parentValue.lossyScale, localScaleValue);
-        public Quaternion localRotation { get => localRotationValue; set => localRotationValue = value; }
         public Quaternion rotation { get => localRotationValue; set => localRotationValue = value; }
-        public Vector3 eulerAngles { get => localRotationValue.eulerAngles; set => localRotationValue = Quaternion.Euler(value); }
-        public Vector3 localEulerAngles { get => eulerAngles; set => eulerAngles = value; }
-        public Vector3 right => Vector3.right;
-        public Vector3 up => Vector3.up;
         public void Translate(Vector3 d) => position += d;
         public void Translate(float x, float y, float z) => position += new Vector3(x, y, z);
-        public void Rotate(Vector3 e) => eulerAngles += e;
-        public void Rotate(float x, float y, float z) => eulerAngles += new Vector3(x, y, z);
 
         internal IEnumerable<Transform> SelfAndDescendants()
         {
@@ -313,16 +289,10 @@ namespace UnityEngine
     {
         [SerializeField] Vector2 m_SizeDelta = new Vector2(100, 100);
         [SerializeField] Vector2 m_Pivot = new Vector2(0.5f, 0.5f);
-        [SerializeField] Vector2 m_AnchorMin = new Vector2(0.5f, 0.5f), m_AnchorMax = new Vector2(0.5f, 0.5f);
         public Vector2 sizeDelta { get => m_SizeDelta; set => m_SizeDelta = value; }
         public Vector2 pivot { get => m_Pivot; set => m_Pivot = value; }
-        public Vector2 anchorMin { get => m_AnchorMin; set => m_AnchorMin = value; }
-        public Vector2 anchorMax { get => m_AnchorMax; set => m_AnchorMax = value; }
         public Vector2 anchoredPosition { get => localPosition; set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
         public Rect rect => new Rect(-m_Pivot.x * m_SizeDelta.x, -m_Pivot.y * m_SizeDelta.y, m_SizeDelta.x, m_SizeDelta.y);
-        public enum Axis { Horizontal, Vertical }
-        public void SetSizeWithCurrentAnchors(Axis axis, float size)
-            => m_SizeDelta = axis == Axis.Horizontal ? new Vector2(size, m_SizeDelta.y) : new Vector2(m_SizeDelta.x, size);
         public void GetWorldCorners(Vector3[] corners)
         {
             Rect r = rect; Vector3 p = position;
