@@ -293,8 +293,8 @@ public class UnitAI : MonoBehaviour, ICombat
         bool IsCrit = false;
         if (Random.value * 100 < ThisMonster.GetCritChance())
         {
-            //GetCritMulti() without the relics' share: the relics add theirs through OnCrit
-            float CritMultiplier = 2 + ThisMonster.MoreCritMulti;
+            //GetCritMulti() without the relics' share (they add theirs through OnCrit), plus the parts' crit multiplier
+            float CritMultiplier = 2 + ThisMonster.MoreCritMulti + ThisMonster.ModifedMonsterStats.CritMulti;
             bool CantBeCrit = false;
             foreach (Relic relic in DataManager.Instance.PlayerData.CollectedRelics)
             {
