@@ -8,14 +8,6 @@ namespace PraiseTheDead.Host
 {
     public static class Hud
     {
-        /// <summary>A button wired in the inspector to a GUIController method (Instantiate points it at the copy).</summary>
-        static Button Button(string name, Transform parent, GUIController gui, string method, string label, float x, float y, float w = 160, object argument = null)
-        {
-            var b = Kit.Button(name, parent, null, label, x, y, w);
-            b.onClick.AddPersistentListener(gui, method, argument);
-            return b;
-        }
-
         public static GameObject Prefab() => Kit.Prefab("GUIController", g =>
         {
             g.AddComponent<Canvas>();
@@ -49,17 +41,18 @@ namespace PraiseTheDead.Host
                 r.AddComponent<RelicReward>().Icon = r.AddComponent<Image>();
             }, ui: true);
 
-            gui.EndTurnButton = Button("EndTurnButton", t, gui, nameof(GUIController.EndPhaseButton), "", 800, -480, 220).gameObject;
-            gui.ReturnToTownButton = Button("ReturnToTownButton", t, gui, nameof(GUIController.BackToTownButton), "Return to Town", 800, -420, 220).gameObject;
+            gui.EndTurnButton = Kit.Button("EndTurnButton", t, gui.EndPhaseButton, "", 800, -480, 220).gameObject;
+            gui.ReturnToTownButton = Kit.Button("ReturnToTownButton", t, gui.BackToTownButton, "Return to Town", 800, -420, 220).gameObject;
             gui.ReturnToTownButton.SetActive(false);
-            gui.HelpButton = Button("HelpButton", t, gui, nameof(GUIController.OpenHelpPanel), "?", -900, -480, 60).gameObject;
+            gui.HelpButton = Kit.Button("HelpButton", t, gui.OpenHelpPanel, "?", -900, -480, 60).gameObject;
             gui.HelpButton.AddComponent<DisplayTooltip>().LocalizationID = "Tooltip_Help";
             gui.HelpPanel = Kit.Image("HelpPanel", t, 0, 0, 1400, 800).gameObject;
-            Button("CloseHelp", gui.HelpPanel.transform, gui, nameof(GUIController.CloseHelpPanel), "Close", 600, -350);
+            Kit.Button("CloseHelp", gui.HelpPanel.transform, gui.CloseHelpPanel, "Close", 600, -350);
             gui.HelpPanel.SetActive(false);
 
             gui.GatePreview = Kit.Image("GatePreview", t, 0, 0, 1000, 500).gameObject;
-            var enrage = Button("Enrage", gui.GatePreview.transform, gui, nameof(GUIController.EnrageOrCalmDemons), "", 0, -200, 240, false);
+            var enrage = Kit.Button("Enrage", gui.GatePreview.transform, null, "", 0, -200, 240);
+            enrage.onClick.AddPersistentListener(gui, nameof(GUIController.EnrageOrCalmDemons), false);
             enrage.gameObject.AddComponent<EnrageDemonsTooltip>();
             gui.EnrageText = enrage.GetComponentInChildren<TextMeshProUGUI>(true);
             gui.GatePreview.SetActive(false);
@@ -103,7 +96,7 @@ namespace PraiseTheDead.Host
         {
             var s = Kit.Image(name, t, 0, 0, 1600, 900).gameObject;
             s.AddComponent<VictoryScreenStatsManager>().AutoWire();
-            Button("Continue", s.transform, gui, nameof(GUIController.ContinueButtonEndWinCon), "Continue", 0, -400);
+            Kit.Button("Continue", s.transform, gui.ContinueButtonEndWinCon, "Continue", 0, -400);
             s.SetActive(false);
             return s;
         }
