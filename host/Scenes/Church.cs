@@ -41,13 +41,14 @@ namespace PraiseTheDead.Host
             shop.AutoWire(null, "LockGUI", "PlayerGoldText");
         }
 
-        static void SortButtons(string prefix, Transform parent, float y, Inventory inventory)
+        /// <summary>A row of SortPartsByStat buttons (PrefixStrength ... PrefixLuck) for an inventory; the Lab's too.</summary>
+        static void SortButtons(string prefix, Transform parent, float y, Inventory inventory, float w = 160)
         {
             var stats = new[] { AttributeStat.Strength, AttributeStat.Dexterity, AttributeStat.Constitution, AttributeStat.Endurance, AttributeStat.Luck };
             for (int i = 0; i < stats.Length; i++)
             {
-                var b = Kit.Image(prefix + stats[i], parent, -340 + 170 * i, y, 160, 40).gameObject.AddComponent<SortPartsByStat>();
-                Kit.Text("Text", b.transform, stats[i].ToString(), 0, 0, 160, 40);
+                var b = Kit.Image(prefix + stats[i], parent, (i - 2) * (w + 10), y, w, 40).gameObject.AddComponent<SortPartsByStat>();
+                Kit.Text("Text", b.transform, stats[i].ToString(), 0, 0, w, 40);
                 b.ThisStat = stats[i];
                 b.InventoryToSort = inventory;
             }

@@ -24,14 +24,7 @@ namespace PraiseTheDead.Host
             lab.PartsTab = Kit.Ui("PartsTab", c, -650, 0, 440, 840);
             lab.PartsTab.AddComponent<ScrollRect>();
             lab.PlayerInventory = Slots.Inventory("PlayerInventory", lab.PartsTab.transform, 0, 60, 6, 8);
-            var stats = new[] { AttributeStat.Strength, AttributeStat.Constitution, AttributeStat.Dexterity, AttributeStat.Endurance, AttributeStat.Luck };
-            for (int i = 0; i < stats.Length; i++)
-            {
-                var sort = Kit.Image("Sort" + stats[i], lab.PartsTab.transform, -176 + 88 * i, -300, 80, 40).gameObject.AddComponent<SortPartsByStat>();
-                sort.ThisStat = stats[i];
-                sort.InventoryToSort = lab.PlayerInventory;
-                Kit.Text("Text", sort.transform, stats[i].ToString(), 0, 0, 80);
-            }
+            SortButtons("Sort", lab.PartsTab.transform, -300, lab.PlayerInventory, 80);
             lab.ItemTab = Kit.Ui("ItemTab", c, -650, 0, 440, 840);
             lab.ItemInventory = Slots.Inventory("ItemInventory", lab.ItemTab.transform, 0, 60, 6, 4);
 
