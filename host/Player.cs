@@ -75,7 +75,7 @@ namespace PraiseTheDead.Host
             int hash = name.LastIndexOf('#'), n = 1;
             if (hash > 0 && int.TryParse(name[(hash + 1)..], out n)) name = name[..hash]; else n = 1;
             var parts = name.Split('/');
-            return Engine.AllObjects().Where(g => g.activeInHierarchy && Path(g.transform).EndsWith(name) && PathMatches(g.transform, parts))
+            return Engine.AllObjects().Where(g => g.activeInHierarchy && PathMatches(g.transform, parts))
                 .Skip(n - 1).FirstOrDefault();
         }
         static bool PathMatches(Transform t, string[] parts)
