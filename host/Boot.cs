@@ -13,7 +13,6 @@ namespace PraiseTheDead.Host
             new GameObject("SteamManager").AddComponent<SteamManager>();
             Data();
             Game();
-            Options();
             new GameObject("MetaProgressionManager").AddComponent<MetaProgressionManager>();
             var fade = Kit.Canvas("FadeCanvas").AddComponent<FadeCanvas>();
             fade.FadeImage = Kit.Image("FadeImage", fade.transform, 0, 0, Screen.width, Screen.height);
@@ -43,8 +42,9 @@ namespace PraiseTheDead.Host
             Prefabs.Enemies(gm);
         }
 
-        /// <summary>The settings panel and the escape menu, their widgets wired to the controller's handlers.</summary>
-        static void Options()
+        /// <summary>The settings panel and the escape menu, their widgets wired to the controller's handlers: a MainMenu
+        /// scene object that persists from the first load (its Awake keeps the first copy).</summary>
+        public static void Options()
         {
             var canvas = Kit.Canvas("OptionsCanvas");
             var o = canvas.AddComponent<OptionsMenuController>();

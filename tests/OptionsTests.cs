@@ -14,8 +14,9 @@ namespace PraiseTheDead.Tests
         public void SettingsApplyOnChangeAreSavedOnReturnAndReadAtTheNextStart()
         {
             using var g = new Game();
+            g.Run("key Space");
             Assert.True(File.Exists(Path.Combine(g.Folder, "PlayerSettings.json")));
-            g.Run("key Space", "click Settings", "choose Resolution 1280x720", "choose WindowMode Borderless", "choose FrameRate 144",
+            g.Run("click Settings", "choose Resolution 1280x720", "choose WindowMode Borderless", "choose FrameRate 144",
                 "choose VSync off", "choose QuickCompost on", "choose MasterVolume 0.5", "choose MusicVolume 0.5", "choose EffectVolume 0.2",
                 "choose Language German");
             Assert.Equal((1280, FullScreenMode.FullScreenWindow), (Screen.width, Screen.fullScreenMode));
@@ -31,11 +32,12 @@ namespace PraiseTheDead.Tests
             Screen.SetResolution(1920, 1080, FullScreenMode.ExclusiveFullScreen);
             LocalizationSettings.SelectedLocale = LocalizationSettings.AvailableLocales.GetLocale("en");
             g.Player = new Player { Out = g.Out };
+            g.Run("key Space");
             Assert.True(g.Logged("Settings exists, load file!"));
             var s = OptionsMenuController.Instance.PlayerGameSettings;
             Assert.Equal((1280, "de"), (Screen.width, LocalizationSettings.SelectedLocale.Identifier.Code));
             Assert.True(s.QuickCompostEnabled && !s.VSync && s.EffectsVolume == 0.2f && s.MaxFramerate == "144");
-            g.Run("key Space", "click Settings");
+            g.Run("click Settings");
             var screen = g.Screen();
             Assert.Contains("Resolution/Caption: 1280x720", screen);
             Assert.Contains("WindowMode/Caption: Borderless", screen);
@@ -48,7 +50,10 @@ namespace PraiseTheDead.Tests
         public void EscapeMenuOpensSettingsAndLeavesToTheMainMenuSavingOnlyALivingRun()
         {
             using var g = new Game();
-            g.Run("key Space", "key Escape");
+            // At the intro Escape is any key: the options (and their escape menu) come with the main menu
+            g.Run("key Escape");
+            Assert.DoesNotContain("EscapeMenu", g.Screen());
+            g.Run("key Escape");
             Assert.DoesNotContain("EscapeMenu", g.Screen());
             g.NewRun().Run("key Escape", "click Settings");
             Assert.Contains("SettingsMenu/Return", g.Screen());

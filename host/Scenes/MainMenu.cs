@@ -9,6 +9,7 @@ namespace PraiseTheDead.Host
     {
         static void MainMenu()
         {
+            Boot.Options();
             var canvas = Kit.Canvas("Canvas");
             var c = canvas.transform;
             var menu = canvas.AddComponent<MainMenuController>();
