@@ -59,6 +59,18 @@ namespace PraiseTheDead.Tests
         }
 
         [Fact]
+        public void AUnitKilledByTheHitReflectsNoSpikesSoNoZombieDiesAfterTheLastDemon()
+        {
+            using var g = Battle(new Stats(100, 0, 50, 0, 0, 0, 0, 0, 0, 0), m => (m.MonsterHealth, m.MonsterHealthMax, m.ModifedMonsterStats.SpikeDamage) = (10, 10, 5), 1, 1,
+                new Relic[] { new StrangePillsRelic() });
+            Zombie.MonsterHealth = 2;
+            g.Run("click StartBattle", "wait 8");
+            Assert.Equal(2f, Zombie.MonsterHealth);
+            Assert.Contains("LootPanel", g.Screen());
+            Assert.Empty(g.Errors);
+        }
+
+        [Fact]
         public void TravelersCloakLetsBothSidesDodgeAndDodgesFeedThrowingStarAndHealOnDodge()
         {
             using var g = Battle(new Stats(0, 0, 500, 0, 0, 0, 0, 0, 0, 0), m => (m.MonsterHealth, m.MonsterHealthMax) = (300, 300), 1, 100,

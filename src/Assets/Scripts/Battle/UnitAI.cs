@@ -361,7 +361,7 @@ public class UnitAI : MonoBehaviour, ICombat
             {
                 SpikeDamage += ThisMonster.HeldArmor.SpikeDamage;
             }
-            if (SpikeDamage > 0)
+            if (SpikeDamage > 0 && !IsDead)
             {
                 Attacker.LoseLife(SpikeDamage, this);
             }
