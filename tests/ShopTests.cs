@@ -44,6 +44,9 @@ namespace PraiseTheDead.Tests
             Assert.Equal(5, P.BlackSmithItems.Count);
             g.Run("click Upgrade", "click Upgrade", "click Upgrade");
             Assert.Equal(3, P.BlacksmithUpgradeLevel);
+            // each stock build draws from the level's own pool: the 5 base items and 2 for each level
+            var pool = typeof(BlackSmithController).GetField("AllItems", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            Assert.Equal(11, ((System.Collections.IList)pool.GetValue(GameObject.Find("BlackSmithController").GetComponent<BlackSmithController>())).Count);
             Assert.Equal(495 - sword.GetItemCost() - 50 - 75 - 100, P.Iron);
             Assert.DoesNotContain("Canvas/Upgrade", g.Screen());
             Assert.Empty(g.Errors);

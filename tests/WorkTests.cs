@@ -64,6 +64,7 @@ namespace PraiseTheDead.Tests
             var rolled = Multipliers();
             g.Run("key Escape", "click Main Menu", "wait 2", "click Continue", "wait 4");
             Assert.Contains("scene WorkSceneNew", g.Screen());
+            Assert.Contains("EndTurnButton/Text: End Work Phase", g.Screen());
             Assert.Equal(rolled, Multipliers());
             Assert.Equal(24, rolled.Split('\n').Length);
         }

@@ -175,6 +175,7 @@ public class GameManager : MonoBehaviour
                     Debug.Log("--Loading Work.--");
 
                 yield return Timing.WaitUntilDone(Timing.RunCoroutine(_LoadWork()));
+                GUIController.Instance.EndTurnButton.GetComponentInChildren<TextMeshProUGUI>().text = LocalizationSettings.StringDatabase.GetTable("PraiseDead_Localization").GetEntry("GUI_Toolbar_EndWorkPhase").Value;
                 break;
             case GamePhase.Combat:
                 Debug.Log("--Loading Battle.--");

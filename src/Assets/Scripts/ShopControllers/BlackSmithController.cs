@@ -40,6 +40,7 @@ public class BlackSmithController : MonoBehaviour
 
     void LoadBlacksmithItems()
     {
+        AllItems.Clear();
         IItem mySword = new Sword();
         IItem myDagger = new Dagger();
         IItem mySpear = new Spear();
