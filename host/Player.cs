@@ -52,7 +52,7 @@ namespace PraiseTheDead.Host
                     case "choose":
                         int at = Enumerable.Range(2, Math.Max(0, words.Length - 2)).FirstOrDefault(i => TryFind(Rest(words, 1, i)) != null);
                         Choose(Find(Rest(words, 1, at > 0 ? at : 2)), Rest(words, at > 0 ? at : 2, words.Length)); break;
-                    case "wait": Wait(float.Parse(Arg(words, 1), System.Globalization.CultureInfo.InvariantCulture)); break;
+                    case "wait": Wait(Number(Arg(words, 1))); break;
                     case "screen": Out.Write(Screen()); break;
                     case "quit": Engine.Quit(); break;
                     default: Out.WriteLine($"Unknown command: {words[0]}"); break;
@@ -66,6 +66,7 @@ namespace PraiseTheDead.Host
         static string Arg(string[] w, int i) => i < w.Length ? w[i] : throw new CommandError($"Missing argument {i} for {w[0]}");
         static string Rest(string[] w, int from, int to) => from < to ? string.Join(" ", w[from..to]) : Arg(w, from);
         static T Parse<T>(string s) where T : struct => Enum.TryParse<T>(s, true, out var v) ? v : throw new CommandError($"Unknown {typeof(T).Name}: {s}");
+        static float Number(string s) => float.TryParse(s, System.Globalization.CultureInfo.InvariantCulture, out var v) ? v : throw new CommandError($"Not a number: {s}");
 
         /// <summary>An active object by name, or by a path Parent/Child; NAME#n is the n-th of that name.</summary>
         public static GameObject Find(string name) => TryFind(name) ?? throw new CommandError($"Unknown name: {name}");
@@ -128,6 +129,7 @@ namespace PraiseTheDead.Host
         {
             Input.mousePosition = ScreenPoint(g);
             var old = hovered; hovered = g;
+            if (old == g) return;
             Engine.BeforeUpdate.Add(() =>
             {
                 var oldChain = Chain(old == null ? null : old); var newChain = Chain(g);
@@ -169,6 +171,7 @@ namespace PraiseTheDead.Host
                 if (a != null && b != null) { Drag(a, b); return; }
             }
             Find(Rest(w, 1, w.Length));
+            throw new CommandError($"Missing the second name for drag: {Rest(w, 1, w.Length)}");
         }
 
         /// <summary>Presses on one object, moves the held mouse onto another over a few frames, releases there.</summary>
@@ -200,7 +203,7 @@ namespace PraiseTheDead.Host
                 int i = d.options.FindIndex(o => string.Equals(o.text, value, StringComparison.OrdinalIgnoreCase));
                 d.value = i >= 0 ? i : int.TryParse(value, out var n) && n >= 0 && n < d.options.Count ? n : throw new CommandError($"No option {value} in {g.name}");
             }
-            else if (g.GetComponent<UnityEngine.UI.Slider>() is UnityEngine.UI.Slider s) s.value = float.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
+            else if (g.GetComponent<UnityEngine.UI.Slider>() is UnityEngine.UI.Slider s) s.value = Number(value);
             else if (g.GetComponent<UnityEngine.UI.Toggle>() is UnityEngine.UI.Toggle t) t.isOn = value == "on" || value == "true" || value == "1";
             else throw new CommandError($"{g.name} is no dropdown, slider or toggle");
             Frames(3);

@@ -24,6 +24,7 @@ namespace PraiseTheDead.Host
             (work.Worshiping, work.WorshipInventory) = WorkRow("Worshiping", "Worship", 3, c, ghost);
             (work.Constructing, work.ConstructionInventory) = WorkRow("Constructing", "Construction", 4, c, ghost);
             work.ZombieWorkerInventory = WorkInventory("ZombieWorkerInventory", "Roster", 12, c, -420, ghost);
+            ghost.transform.SetSiblingIndex(c.childCount);
         }
 
         static (WorkOption, Inventory) WorkRow(string header, string slots, int row, Transform c, Image ghost)
