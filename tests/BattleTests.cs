@@ -38,6 +38,7 @@ namespace PraiseTheDead.Tests
             g.Run("click GoldRewards", "click RelicRewards");
             Assert.Equal(100 + gold, d.Gold);
             Assert.Equal(3, d.CollectedRelics.Count);
+            if (GameObject.Find("PartRewards") != null) g.Run("click PartRewards");
             Assert.Contains("Continue/Text: Continue", g.Screen());
             g.Run("click Continue");
             Assert.Contains("BossRelicReward3", g.Screen());
@@ -47,6 +48,20 @@ namespace PraiseTheDead.Tests
             Assert.Contains("scene Town", g.Screen());
             Assert.True(g.Logged("Unable to give achievement"));
             Assert.Empty(g.Errors);
+        }
+
+        [Fact]
+        public void TheCameraShakenByDeathsOneOnAnotherAndTheVignetteComesBackToItsPlace()
+        {
+            using var g = Battle(1, 1, "M1");
+            var camera = Camera.main.GetComponent<CameraController>();
+            var place = camera.transform.localPosition;
+            camera.TriggerShake();
+            g.Run("wait 0.1");
+            camera.TriggerShake();
+            camera.TriggerVignetteEffect();
+            g.Run("wait 1");
+            Assert.Equal(place, camera.transform.localPosition);
         }
 
         [Fact]

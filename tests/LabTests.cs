@@ -26,7 +26,7 @@ namespace PraiseTheDead.Tests
         [Fact]
         public void FourPartsOnThePentagramRaiseANamedZombieWithTheCardsGear()
         {
-            using var g = Lab(0, [.. Parts(5), new Sword(), new MetalArmor()]);
+            using var g = Lab(0, [Generator.GeneratePartForLocation(Rarity.Uncommon, PartLocation.Intestine, false), .. Parts(4), new Sword(), new MetalArmor()]);
             var parts = Data.PlayerInventoryItems.OfType<Part>().Take(4).ToList();
             g.Run("drag PlayerInventory/Slot1 Pentagram", "drag PlayerInventory/Slot2 Pentagram", "drag PlayerInventory/Slot3 Pentagram", "click PlayerInventory/Slot4 right");
             g.Run("click ItemButton", "click ItemInventory/Slot1 right", "click ItemInventory/Slot2 right",
@@ -37,6 +37,7 @@ namespace PraiseTheDead.Tests
             Assert.Equal(parts, zombie.MonsterBody.BodyParts);
             Assert.Equal(3 + parts.Sum(p => p.TotalAttributeStats.Strength), zombie.BaseMonsterStats.Strength);
             Assert.Equal(3 + parts.Sum(p => p.TotalAttributeStats.Luck), zombie.BaseMonsterStats.Luck);
+            Assert.Equal(2 * (3 + parts.Sum(p => p.TotalAttributeStats.Constitution)), zombie.MonsterHealthMax);
             Assert.IsType<Sword>(zombie.HeldWeapon);
             Assert.IsType<MetalArmor>(zombie.HeldArmor);
             Assert.Single(Data.PlayerInventoryItems);
@@ -90,6 +91,23 @@ namespace PraiseTheDead.Tests
             Assert.Contains(zombie.HeldWeapon, Data.PlayerInventoryItems);
             Assert.Contains("Raise/Text: Raise", g.Screen());
             Assert.True(g.Logged("BreakApart"));
+            Assert.Empty(g.Errors);
+        }
+
+        [Fact]
+        public void DropsThatPlaceNothingKeepTheRepairAndItsGear()
+        {
+            using var g = Lab(1, [.. Parts(1), new Sword(), new MetalArmor()]);
+            var zombie = Data.AllAnimatedMosters[0];
+            var spare = (Part)Data.PlayerInventoryItems[0];
+            g.Run("click ZombieRow(Clone)", "drag CardPartsInventory/Slot1 Pentagram");
+            Assert.Contains("Raise/Text: Break Apart", g.Screen());
+            g.Run("drag PlayerInventory/Slot1 CardPartsInventory/Slot1");
+            Assert.Same(spare, zombie.MonsterBody.BodyParts[0]);
+
+            g.Run("click ItemButton", "click ItemInventory/Slot1 right", "drag WeaponInventory/Slot1 ItemInventory/Slot2");
+            Assert.IsType<Sword>(zombie.HeldWeapon);
+            Assert.IsType<MetalArmor>(GameObject.Find("ItemInventory/Slot2").GetComponent<InventorySlot>().Item);
             Assert.Empty(g.Errors);
         }
 

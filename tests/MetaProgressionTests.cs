@@ -36,6 +36,20 @@ namespace PraiseTheDead.Tests
         }
 
         [Fact]
+        public void TheWiderDamageRangeKeepsTheDemonologistsDamageOfAnUnarmedZombie()
+        {
+            using var g = new Game().NewRun();
+            Progress.metaProgressions.First(m => m.UpgradeName == "MetaProg_DamageRange").NumberOfUpgrades = 1;
+            DataManager.Instance.PlayerData.DemonologistTrade_Dmg = 4;
+            var parts = Enumerable.Range(0, 4).Select(_ => new RandomPartGenerator().GenerateRandomPart(Rarity.Common)).ToList();
+            parts.ForEach(DataManager.Instance.AddItemToPlayerInventory);
+            g.Run("click Lab", "wait 2");
+            for (int i = 1; i <= 4; i++) g.Run($"drag PlayerInventory/Slot{i} Pentagram");
+            float strength = 3 + parts.Sum(p => p.TotalAttributeStats.Strength) + 4;
+            Assert.Contains($"Damage: {strength:F1}-{strength + strength / 4:F1}", g.Screen());
+        }
+
+        [Fact]
         public void ALostRunShowsItsStatsAndAddsTheSoulsOfTheFormula()
         {
             using var g = new Game().NewRun();

@@ -57,8 +57,9 @@ namespace PraiseTheDead.Tests
             Assert.DoesNotContain("EscapeMenu", g.Screen());
             g.NewRun().Run("key Escape", "click Settings");
             Assert.Contains("SettingsMenu/Return", g.Screen());
-            g.Run("key Escape");
+            g.Run("choose MasterVolume 0.3", "key Escape");
             Assert.DoesNotContain("SettingsMenu", g.Screen());
+            Assert.Contains("\"MasterVolume\":0.3", g.Save("PlayerSettings.json"));
             Assert.Contains("EscapeMenu/Main Menu", g.Screen());
             g.Run("click Resume");
             Assert.DoesNotContain("EscapeMenu", g.Screen());

@@ -141,6 +141,31 @@ namespace PraiseTheDead.Tests
             Assert.True(Shown("EventOptionPanel") && Data.Energy == 20);
             g.Run("click Option2");
             Assert.True(Shown("EventPanelResults"));
+
+            g.Run("click OK");
+            Data.NumberOfVillagers = 10;
+            NextDayWith(g, typeof(DayEvent_EnragedDemons));
+            Assert.Equal((Color.white, Color.gray), (GameObject.Find("Option1").GetComponent<TMPro.TextMeshProUGUI>().color, GameObject.Find("Option2").GetComponent<TMPro.TextMeshProUGUI>().color));
+        }
+
+        [Fact]
+        public void TheBearsGiftWithEveryRelicCollectedStillEndsTheEventAndTheGoldenAcornPaysForAllItsGoldCovers()
+        {
+            using var g = new Game().NewRun();
+            Data.CollectedRelics.AddRange(GameManager.Instance.AllRelics.Where(r => r.RelicRarity != Rarity.Epic && r.RelicRarity != Rarity.EventOnly));
+            int relics = Data.CollectedRelics.Count;
+            NextDayWith(g, typeof(DayEvent_BearFriendship));
+            g.Run("click Option1");
+            Assert.Equal(relics, Data.CollectedRelics.Count);
+            Assert.Contains("Event_BearFriendship", Data.CompletedEvents);
+
+            g.Run("click OK");
+            DataManager.Instance.AddRelicToCollection(new GoldenAcornRelic());
+            NextDayWith(g, typeof(DayEvent_Mutiny));
+            (Data.Gold, Data.NumberOfVillagers) = (25, 60);
+            g.Run("click Option2");
+            Assert.Equal((0, 60), (Data.Gold, Data.NumberOfVillagers));
+            Assert.Empty(g.Errors);
         }
 
         [Theory]

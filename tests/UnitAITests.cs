@@ -71,13 +71,14 @@ namespace PraiseTheDead.Tests
         }
 
         [Fact]
-        public void TravelersCloakLetsBothSidesDodgeAndDodgesFeedThrowingStarAndHealOnDodge()
+        public void TravelersCloakLetsOnlyZombiesDodgeAndDodgesFeedThrowingStarAndHealOnDodge()
         {
-            using var g = Battle(new Stats(0, 0, 500, 0, 0, 0, 0, 0, 0, 0), m => (m.MonsterHealth, m.MonsterHealthMax) = (300, 300), 1, 100,
+            using var g = Battle(new Stats(0, 0, 500, 0, 0, 0, 0, 0, 0, 0), m => (m.MonsterHealth, m.MonsterHealthMax, m.ModifedMonsterStats.Dexterity) = (300, 300, 3), 1, 100,
                 new Relic[] { new TravelersCloakRelic(), new ThrowingStarRelic() }, ("MetaProg_HealOnDodge", 2));
             Zombie.MonsterHealth = 1;
             g.Run("click StartBattle", "wait 5");
-            // ~150 harmless hits each way, 10% dodged: 5 damage per demon dodge, 10 health per zombie dodge
+            Assert.Equal(0f, Demons[0].MoreDodgeChance);
+            // ~150 harmless hits each way, ~10% dodged (the demon by its dexterity, the zombie by the cloak): 5 damage per demon dodge, 10 health per zombie dodge
             float starred = 300 - Demons[0].MonsterHealth, healed = Zombie.MonsterHealth - 1;
             Assert.True(starred % 5 == 0 && healed % 10 == 0, $"{starred} {healed}");
             Assert.InRange(starred, 5, 250);

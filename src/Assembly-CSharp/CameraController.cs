@@ -22,6 +22,7 @@ public class CameraController : MonoBehaviour
     private float effectDuration = 0.5f; // The total duration of the effect
 
     private float originalIntensity; // The original intensity of the vignette
+    private Coroutine vignetteCoroutine; // The running vignette effect, stopped alone so a shake runs on
 
     void Awake()
     {
@@ -82,8 +83,9 @@ public class CameraController : MonoBehaviour
     // Public method to trigger the shake. This can be called from any other script.
     public void TriggerShake()
     {
+        bool Shaking = currentShakeDuration > 0f; // a running shake keeps its original position and goes on
         currentShakeDuration = shakeDuration;
-        StartCoroutine(Shake());
+        if (!Shaking) StartCoroutine(Shake());
     }
 
     // Coroutine to handle shaking logic
@@ -94,7 +96,7 @@ public class CameraController : MonoBehaviour
         while (currentShakeDuration > 0f)
         {
             transform.localPosition = originalPosition + Random.insideUnitSphere * shakeMagnitude;
-            currentShakeDuration -= Time.fixedDeltaTime;
+            currentShakeDuration -= Time.deltaTime;
             yield return null;
         }
 
@@ -105,8 +107,8 @@ public class CameraController : MonoBehaviour
     {
         if (vignette != null)
         {
-            StopAllCoroutines();
-            StartCoroutine(VignetteEffect());
+            if (vignetteCoroutine != null) StopCoroutine(vignetteCoroutine);
+            vignetteCoroutine = StartCoroutine(VignetteEffect());
         }
     }
 

@@ -180,9 +180,6 @@ public class Monster
 
         MoreHealth += DataManager.Instance.PlayerData.DemonologistTrade_HP;
         DemonologistMoreDamage += DataManager.Instance.PlayerData.DemonologistTrade_Dmg;
-        //setting healthmax to the formula:
-        MonsterHealthMax = GetMaxHealth();
-        MonsterHealth = MonsterHealthMax;
 
 
         ModifedMonsterStats.SpikeDamage = BaseMonsterStats.SpikeDamage;
@@ -195,6 +192,9 @@ public class Monster
         ModifedMonsterStats.Constitution = BaseMonsterStats.Constitution;
         ModifedMonsterStats.Dexterity = BaseMonsterStats.Dexterity;
         ModifedMonsterStats.Endurance = BaseMonsterStats.Endurance;
+        //setting healthmax to the formula:
+        MonsterHealthMax = GetMaxHealth();
+        MonsterHealth = MonsterHealthMax;
 
     }
 
@@ -313,8 +313,8 @@ public class Monster
                    (1+MoreDamageMulti) * HeldWeapon.DamageMultiplier * ((ModifedMonsterStats.Strength+DemonologistMoreDamage) + ((ModifedMonsterStats.Strength+DemonologistMoreDamage)/4)));
             }
 
-            return new UnityEngine.Vector2((1 + MoreDamageMulti) * ModifedMonsterStats.Strength,
-                  (1 + MoreDamageMulti) * ((ModifedMonsterStats.Strength) + ((ModifedMonsterStats.Strength) / 4)));
+            return new UnityEngine.Vector2((1 + MoreDamageMulti) * (ModifedMonsterStats.Strength+DemonologistMoreDamage),
+                  (1 + MoreDamageMulti) * ((ModifedMonsterStats.Strength+DemonologistMoreDamage) + ((ModifedMonsterStats.Strength+DemonologistMoreDamage) / 4)));
         }
 
         else

@@ -8,7 +8,7 @@ using UnityEngine.StandIn;
 
 namespace UnityEngine
 {
-    [AttributeUsage(AttributeTargets.All)] public class SerializeField : Attribute { }
+    [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.All)] public class SerializeReference : Attribute { }
     [AttributeUsage(AttributeTargets.All, AllowMultiple = true)] public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
     [AttributeUsage(AttributeTargets.Class)] public class CreateAssetMenuAttribute : Attribute { public string fileName; public string menuName; public int order; }
@@ -204,6 +204,7 @@ namespace UnityEngine
         internal readonly List<Coroutine> coroutines = new List<Coroutine>();
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
         public void StopAllCoroutines() { foreach (var c in coroutines) c.done = true; coroutines.Clear(); }
+        public void StopCoroutine(Coroutine routine) { routine.done = true; coroutines.Remove(routine); }
         public void Invoke(string method, float time) => Engine.StartCoroutine(this, InvokeLater(method, time));
         IEnumerator InvokeLater(string method, float time)
         {

@@ -77,6 +77,7 @@ public class Inventory : MonoBehaviour, IPointerEnterHandler, IPointerExitHandle
                 float newpostopLeftHeight = startingTop - (i * BaseObjectSizeInPixels);
 
                 NewObjectRect.anchoredPosition = new Vector2(newpostopLeftWidth, newpostopLeftHeight);
+                NewInventorySlot.GetComponent<InventorySlot>().StartingPos = NewObjectRect.localPosition;
                 NewInventorySlot.GetComponent<InventorySlot>().ParentInventory = this;
 
                 AllInventorySlots.Add(NewInventorySlot);
@@ -89,6 +90,7 @@ public class Inventory : MonoBehaviour, IPointerEnterHandler, IPointerExitHandle
         GameObject NewInventorySlot = GameObject.Instantiate(InventorySlotPrefab);
         NewInventorySlot.transform.SetParent(gameObject.transform, false);
         NewInventorySlot.transform.position = Location;
+        NewInventorySlot.GetComponent<InventorySlot>().StartingPos = NewInventorySlot.transform.localPosition;
         NewInventorySlot.GetComponent<InventorySlot>().ParentInventory = this;
 
         AllInventorySlots.Add(NewInventorySlot);

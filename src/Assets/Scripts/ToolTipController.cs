@@ -6,6 +6,7 @@ using TMPro;
 public class ToolTipController : MonoBehaviour
 {
 
+    [SerializeField]
     private GameObject ToolTipObject;
 
     void Start()
@@ -40,7 +41,7 @@ public class ToolTipController : MonoBehaviour
         if (position1.y - ToolTipObject.GetComponent<RectTransform>().rect.height < 0f)
             position1.y = 10f;
 
-        ToolTipObject.GetComponent<RectTransform>().position = position1;
+        ToolTipObject.GetComponent<RectTransform>().anchoredPosition = position1;
     }
 
 }

@@ -272,11 +272,14 @@ public class LabController : MonoBehaviour
                 }
                 else if (IfOverZombieBody())
                 {
-                    MonsterUpForRepair = null;
-
-                    RaiseDestroyButtonText.text = LocalizationSettings.StringDatabase.GetTable("PraiseDead_Localization").GetEntry("Lab_RiaseButton").Value;
-
                     SwappedPlaced = PlacePart(SelectedInventory, PentagramInventory);
+
+                    if (SwappedPlaced)
+                    {
+                        MonsterUpForRepair = null;
+
+                        RaiseDestroyButtonText.text = LocalizationSettings.StringDatabase.GetTable("PraiseDead_Localization").GetEntry("Lab_RiaseButton").Value;
+                    }
                 }
 
                 if (!SwappedPlaced && HoldingAPartInHand)
@@ -520,7 +523,7 @@ public class LabController : MonoBehaviour
             return true;
         }
 
-        if (To == ItemInventory && FromItem is IWeapon && From == WorkshopMonsterCard.WeaponInventory)
+        if (To == ItemInventory && FromItem is IWeapon && ToItem is IWeapon && From == WorkshopMonsterCard.WeaponInventory)
         {
             From.SelectedSlot.AddItemToSlot(ToItem);
             To.HoveredSlot.AddItemToSlot(FromItem);
@@ -721,6 +724,7 @@ public class LabController : MonoBehaviour
                         MonsterUpForRepair.MonsterBody.BodyParts.Add((Part)PlayerInventory.HoveredSlot.Item);
                         MasterAudio.PlaySoundAndForget("PartSquish1");
                         DataManager.Instance.RemoveItemFromPlayerInventory(PlayerInventory.HoveredSlot.Item);
+                        PlayerInventory.HoveredSlot.RemoveItemFromSlot();
                         MonsterUpForRepair.MonsterInitOverride();
                         UpdateStatPreview(MonsterUpForRepair, true, true);
                         return;

@@ -269,7 +269,8 @@ public class BattleAreaController : MonoBehaviour
                     if(RandomRelicToAdd.Count!=0)
                 {
                         RandomRelicToAdd = RandomRelicToAdd.Where(x => x.RelicRarity != Rarity.Epic && x.RelicRarity != Rarity.EventOnly).ToList();
-                        RelicToGive = RandomRelicToAdd[UnityEngine.Random.Range(0, RandomRelicToAdd.Count)];
+                        if (RandomRelicToAdd.Count != 0)
+                            RelicToGive = RandomRelicToAdd[UnityEngine.Random.Range(0, RandomRelicToAdd.Count)];
                     }
                 }
             }
@@ -716,7 +717,8 @@ public class BattleAreaController : MonoBehaviour
             ThisMonster.GetComponent<UnitAI>().NameText.gameObject.SetActive(false);
         }
         ThisMonster.GetComponent<UnitAI>().HealthBar.gameObject.SetActive(false);
-        ThisMonster.GetComponent<UnitAI>().SpriteAnimator.gameObject.GetComponent<SpriteRenderer>().sortingOrder = 1;
+        if (ThisMonster.GetComponent<UnitAI>().SpriteAnimator != null)
+            ThisMonster.GetComponent<UnitAI>().SpriteAnimator.gameObject.GetComponent<SpriteRenderer>().sortingOrder = 1;
         ThisMonster.GetComponent<UnitAI>().enabled = false;
     }
     private static void SetLayerRecursively(GameObject obj, int newLayer)

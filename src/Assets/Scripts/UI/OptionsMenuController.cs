@@ -249,6 +249,7 @@ public class OptionsMenuController : MonoBehaviour
                 }
                 else if (Menu.activeSelf) //if settings menu is open, go back to escape menu
                 {
+                    SaveSettings();
                     OpenEscapeMenu();
                     Menu.SetActive(false);
                 }

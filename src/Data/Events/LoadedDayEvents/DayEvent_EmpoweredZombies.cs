@@ -6,7 +6,6 @@ using UnityEngine.UI;
 [System.Serializable]
 public class DayEvent_EmpoweredZombies : DayEvent
 {
-    [SerializeField]
     public override string EventName => "Event_EmpoweredZombies";
     public override string DayEventDescription => "Event_EmpoweredZombies_Description";
 

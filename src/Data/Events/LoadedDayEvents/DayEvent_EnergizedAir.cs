@@ -6,7 +6,6 @@ using UnityEngine.UI;
 [System.Serializable]
 public class DayEvent_EnergizedAir : DayEvent
 {
-    [SerializeField]
     public override string EventName => "Event_EnergizedAir";
     public override string DayEventDescription => "Event_EnergizedAir_Description";
 

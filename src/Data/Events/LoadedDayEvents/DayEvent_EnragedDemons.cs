@@ -6,7 +6,6 @@ using UnityEngine.UI;
 [System.Serializable]
 public class DayEvent_EnragedDemons : DayEvent
 {
-    [SerializeField]
     public override string EventName => "Event_EnragedDemons";
     public override string DayEventDescription => "Event_EnragedDemons_Description";
     private RandomPartGenerator NewParts = new RandomPartGenerator();
@@ -15,8 +14,8 @@ public class DayEvent_EnragedDemons : DayEvent
     {
         //Mandatory, initialise any event options and description
 
-        DayEventsOptions.Add(new EventOption(LocalizationSettings.StringDatabase.GetTable("PraiseDead_Localization").GetEntry("Event_EnragedDemons_Option1").Value, DataManager.Instance.PlayerData.NumberOfVillagers <= 10)); //Demons are forced to be enraged
-        DayEventsOptions.Add(new EventOption(LocalizationSettings.StringDatabase.GetTable("PraiseDead_Localization").GetEntry("Event_EnragedDemons_Option2").Value, false)); //Lose 10 villagers
+        DayEventsOptions.Add(new EventOption(LocalizationSettings.StringDatabase.GetTable("PraiseDead_Localization").GetEntry("Event_EnragedDemons_Option1").Value, false)); //Demons are forced to be enraged
+        DayEventsOptions.Add(new EventOption(LocalizationSettings.StringDatabase.GetTable("PraiseDead_Localization").GetEntry("Event_EnragedDemons_Option2").Value, DataManager.Instance.PlayerData.NumberOfVillagers <= 10)); //Lose 10 villagers
 
     }
 

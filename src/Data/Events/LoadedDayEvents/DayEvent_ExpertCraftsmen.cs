@@ -6,7 +6,6 @@ using UnityEngine.UI;
 [System.Serializable]
 public class DayEvent_ExpertCraftsmen : DayEvent
 {
-    [SerializeField]
     public override string EventName => "Event_ExpertCraftsmen";
     public override string DayEventDescription => "Event_ExpertCraftsmen_Description";
 

@@ -7,7 +7,6 @@ using UnityEngine.UI;
 [System.Serializable]
 public class DayEvent_Ghosts : DayEvent
 {
-    [SerializeField]
     public override string EventName => "Event_Ghosts";
     public override string DayEventDescription => "Event_Ghosts_Description";
     public override void Init()
@@ -34,6 +33,7 @@ public class DayEvent_Ghosts : DayEvent
                 EventController.Instance.EventResultsPannelResultsOfEvent.text = LocalizationSettings.StringDatabase.GetTable("PraiseDead_Localization").GetEntry("Event_Ghosts_Response2").Value;
 
                 DataManager.Instance.PlayerData.NumberOfVillagers -= 10;
+                DataManager.Instance.PlayerData.StatVillagersDied += 10;
 
                 foreach (Relic relic in DataManager.Instance.PlayerData.CollectedRelics)
                 {
@@ -55,6 +55,7 @@ public class DayEvent_Ghosts : DayEvent
             {
                 EventController.Instance.EventResultsPannelResultsOfEvent.text = LocalizationSettings.StringDatabase.GetTable("PraiseDead_Localization").GetEntry("Event_Ghosts_Response4").Value;
                 DataManager.Instance.PlayerData.NumberOfVillagers -= 30;
+                DataManager.Instance.PlayerData.StatVillagersDied += 30;
 
                 foreach (Relic relic in DataManager.Instance.PlayerData.CollectedRelics)
                 {

@@ -18,7 +18,7 @@ public class Worker : MonoBehaviour, IItem
     }
 
     #region Constructors
-    public Worker(Monster thisWorker)
+    public Worker(Monster thisWorker) : this()
     {
         ThisWorker = thisWorker;
     }

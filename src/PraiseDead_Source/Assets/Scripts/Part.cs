@@ -32,6 +32,12 @@ public class Part : IItem
         this._ItemID = ItemID == System.Guid.Empty ? System.Guid.NewGuid() : ItemID;
     }
 
+    [System.Runtime.Serialization.OnDeserialized]
+    private void OnDeserialized(System.Runtime.Serialization.StreamingContext Context)
+    {
+        this.Icon = GetItemIcon(); // the location is only known once the saved fields are read
+    }
+
     public Part(string NameOfPart, string DescriptionOfPart, PartLocation PartLocation, List<IModifier> Modifiers)
     {
         _ItemID = System.Guid.NewGuid();

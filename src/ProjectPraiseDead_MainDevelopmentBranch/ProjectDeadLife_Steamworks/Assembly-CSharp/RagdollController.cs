@@ -36,7 +36,7 @@ public class RagdollController : MonoBehaviour
         foreach (Rigidbody2D RB in ALLRigidBodies)
         {
             RB.simulated = true;
-            RB.AddForce(new Vector2(Random.Range(-2, 2), Random.Range(0, 2)), ForceMode2D.Impulse);
+            RB.AddForce(new Vector2(Random.Range(-2f, 2f), Random.Range(0f, 2f)), ForceMode2D.Impulse);
         }
     }
 }

@@ -361,13 +361,15 @@ public class DemonologistManager : MonoBehaviour
         Vector3 slot2OriginalPosition = slot2.ItemImageObject.transform.position;
 
         // Animate the movement of the item images
-        Tween slot1ToPosTween = slot1.ItemImageObject.transform.DOMove(slot2OriginalPosition, 0.3f)
+        slot1.ItemImageObject.transform.position = slot2OriginalPosition;
+        slot2.ItemImageObject.transform.position = slot1OriginalPosition;
+        Tween slot1ToPosTween = slot1.ItemImageObject.transform.DOMove(slot1OriginalPosition, 0.3f)
             .OnComplete(() => 
             {
                 slot1.ItemImageObject.transform.position = slot1OriginalPosition;
             });
 
-        Tween slot2ToPosTween = slot2.ItemImageObject.transform.DOMove(slot1OriginalPosition, 0.3f)
+        Tween slot2ToPosTween = slot2.ItemImageObject.transform.DOMove(slot2OriginalPosition, 0.3f)
             .OnComplete(() => 
             {
                 slot2.ItemImageObject.transform.position = slot2OriginalPosition;

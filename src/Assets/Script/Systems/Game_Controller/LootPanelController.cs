@@ -38,7 +38,7 @@ public class LootPanelController : MonoBehaviour
     public void RewardClicked(GameObject RewardObject)
     {
         RewardObject.SetActive(false);
-        if (GoldRewards.activeSelf == false && RelicRewards.activeSelf == false)
+        if (GoldRewards.activeSelf == false && RelicRewards.activeSelf == false && PartRewards.activeSelf == false)
         {
             ContinueButtonText.text = UnityEngine.Localization.Settings.LocalizationSettings.StringDatabase.GetTable("PraiseDead_Localization").GetEntry("BattleScene_Continue").Value;
         }

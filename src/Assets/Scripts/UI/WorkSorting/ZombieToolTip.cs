@@ -50,7 +50,7 @@ public class ZombieToolTip : MonoBehaviour
             worldspace.x -= tooltip.sizeDelta.x * Res.x;
         }
 
-        if (worldspace.x < Screen.width / 2)
+        else if (worldspace.x < Screen.width / 2)
         {
             worldspace.x += (caller.sizeDelta.x / 2f) * Res.x;
         }
@@ -61,7 +61,7 @@ public class ZombieToolTip : MonoBehaviour
             worldspace.y -= tooltip.sizeDelta.y * Res.y;
         }
 
-        if (worldspace.y < Screen.height / 2)
+        else if (worldspace.y < Screen.height / 2)
         {
             worldspace.y += (caller.sizeDelta.y / 2f) * Res.y;
             worldspace.y += tooltip.sizeDelta.y * Res.y;

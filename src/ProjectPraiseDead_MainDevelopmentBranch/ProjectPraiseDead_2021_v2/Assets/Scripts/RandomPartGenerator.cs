@@ -124,7 +124,7 @@ public class RandomPartGenerator
 
         if (DemonPart)
         {
-            RandomIndex = Random.Range(1, IndexRange);
+            RandomIndex = Random.Range(1, IndexRange + 1);
         }
 
         switch (RandomIndex)
@@ -195,7 +195,7 @@ public class RandomPartGenerator
             case 4:
                 if (partLocation == PartLocation.DemonHand && DemonPart)
                 {
-                    return new LifeSteal(Random.Range(DemonModDampener * 0.01f, 0.05f));
+                    return new LifeSteal(Random.Range(DemonModDampener * 0.01f, DemonModDampener * 0.05f));
                 }
                 else
                 {

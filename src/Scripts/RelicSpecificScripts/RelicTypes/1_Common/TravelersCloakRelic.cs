@@ -9,6 +9,7 @@ public class TravelersCloakRelic : Relic
     
     public override void PreCombat(ICombat ThisMonster)
     {
-        ThisMonster.AddMoreDodge(0.1f);
+        if (ThisMonster.GetIsPlayerControlled())
+            ThisMonster.AddMoreDodge(0.1f);
     }
 }

@@ -4,7 +4,6 @@ using UnityEngine.Localization.Settings;
 [System.Serializable]
 public class DayEvent_GiftOfFood : DayEvent
 {
-    [SerializeField]
     public override string EventName { get; } = "Event_AGiftOfFood_Name";
     public override string DayEventDescription { get; } = "Event_AGiftOfFood_Description";
     public override void Init()

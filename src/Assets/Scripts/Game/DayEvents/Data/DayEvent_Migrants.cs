@@ -4,7 +4,6 @@ using UnityEngine.Localization.Settings;
 [System.Serializable]
 public class DayEvent_Migrantss : DayEvent
 {
-    [SerializeField]
     public override string EventName { get; } = "Event_Migrants";
     public override string DayEventDescription { get; } = "Event_Migrants_Description";
     private RandomPartGenerator NewParts = new RandomPartGenerator();
@@ -20,6 +19,7 @@ public class DayEvent_Migrantss : DayEvent
             EventController.Instance.EventResultsPannelResultsOfEvent.text = LocalizationSettings.StringDatabase.GetTable("PraiseDead_Localization").GetEntry("Event_Migrants_Results1").Value;
             DataManager.Instance.PlayerData.NumberOfVillagers += 50;
             DataManager.Instance.PlayerData.Food -= 25;
+            GUIController.Instance.RefreshToolbarGUI();
             return;
         }
 

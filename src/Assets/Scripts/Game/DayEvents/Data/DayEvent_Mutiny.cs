@@ -4,7 +4,6 @@ using UnityEngine.Localization.Settings;
 [System.Serializable]
 public class DayEvent_Mutiny : DayEvent
 {
-    [SerializeField]
     public override string EventName { get; } = "Event_Mutiny";
     public override string DayEventDescription { get; } = "Event_Mutiny_Description";
     public override void Init()

@@ -4,7 +4,6 @@ using UnityEngine.Localization.Settings;
 [System.Serializable]
 public class DayEvent_OrganDelivery : DayEvent
 {
-    [SerializeField]
     public override string EventName { get; } = "Event_OrganDelivery_Name";
     public override string DayEventDescription { get; } = "Event_OrganDelivery_Description";
     private RandomPartGenerator NewParts = new RandomPartGenerator(); 

@@ -4,7 +4,6 @@ using UnityEngine.Localization.Settings;
 [System.Serializable]
 public class DayEvent_Tradesmen : DayEvent
 {
-    [SerializeField]
     public override string EventName { get; } = "Event_Tradesmen";
     public override string DayEventDescription { get; } = "Event_Tradesmen_Description";
     private RandomPartGenerator NewParts = new RandomPartGenerator();

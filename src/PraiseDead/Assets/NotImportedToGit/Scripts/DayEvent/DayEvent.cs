@@ -17,7 +17,6 @@ public class DayEvent
         
     }
 
-    [SerializeField]
     public struct EventOption
     {
         public string Description;

@@ -32,8 +32,8 @@ public class DistilledGriefRelic :Relic
             PopUP.GetComponent<FloatingText>().InitFloatText(LocalizationSettings.StringDatabase.GetTable("PraiseDead_Localization").GetEntry("DistilledGrief").Value, false);
             PopUP.GetComponent<TMPro.TextMeshPro>().fontSize = 3;
             PopUP.GetComponent<TMPro.TextMeshPro>().color = Color.white;
-            GUIController.Instance.RelicActivated(this);
         }
+        GUIController.Instance.RelicActivated(this);
 
 
     }

@@ -28,9 +28,9 @@ public class EmpoweredRelic :Relic
             ThisMonster.GetMonster().MonsterAttackSpeedBuffEffect = ThisMonster.GetMonster().MonsterAttackSpeedBuffEffect + .20f;
             
 
-        }
+            GUIController.Instance.RelicActivated(this);
 
-        GUIController.Instance.RelicActivated(this);
+        }
 
     }
 

@@ -22,7 +22,7 @@ public class GoldenAcornRelic :Relic
     public override void OnVillagerDeath(int Amount)
     {
 
-        if (Amount < DataManager.Instance.PlayerData.Gold)
+        if (Amount <= DataManager.Instance.PlayerData.Gold)
         {
 
             DataManager.Instance.PlayerData.Gold = DataManager.Instance.PlayerData.Gold - Amount;

@@ -29,11 +29,11 @@ public class GrimoireRelic : Relic
 
 
 
+            GUIController.Instance.RelicActivated(this);
         }
 
         
 
-        GUIController.Instance.RelicActivated(this);
 
     }
 

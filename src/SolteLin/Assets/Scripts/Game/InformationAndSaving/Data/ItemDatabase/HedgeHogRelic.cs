@@ -23,9 +23,9 @@ public class HedgeHogRelic : Relic
 
             ThisMonster.AddSpikeDamage(8);
 
-        }
+            GUIController.Instance.RelicActivated(this);
 
-        GUIController.Instance.RelicActivated(this);
+        }
     }
 
 

@@ -32,9 +32,9 @@ public class NailRelic : Relic
 
             ThisMonster.AddSpikeDamage(1);
 
-        }
+            GUIController.Instance.RelicActivated(this);
 
-        GUIController.Instance.RelicActivated(this);
+        }
 
     }
 

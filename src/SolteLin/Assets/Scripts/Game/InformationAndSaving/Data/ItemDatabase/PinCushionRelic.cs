@@ -23,9 +23,9 @@ public class PinCushionRelic : Relic
 
             ThisMonster.AddSpikeDamage(2);
 
-        }
+            GUIController.Instance.RelicActivated(this);
 
-        GUIController.Instance.RelicActivated(this);
+        }
     }
 
 

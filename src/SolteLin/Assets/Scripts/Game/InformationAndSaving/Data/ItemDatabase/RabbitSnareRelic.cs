@@ -24,9 +24,9 @@ public class RabbitSnareRelic : Relic
 
             WorkAmount = WorkAmount + 15;
 
-        }
+            GUIController.Instance.RelicActivated(this);
 
-        GUIController.Instance.RelicActivated(this);
+        }
 
 
     }
