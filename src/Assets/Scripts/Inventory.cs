@@ -44,8 +44,8 @@ public class Inventory : MonoBehaviour, IPointerEnterHandler, IPointerExitHandle
     {
         //get the dimension of the inventory rect
         InventoryPixelDimension = new Vector2(gameObject.GetComponent<RectTransform>().rect.width, gameObject.GetComponent<RectTransform>().rect.height);
-        InventoryItemWidth = (Mathf.Floor(InventoryPixelDimension.x / BaseObjectSizeInPixels));
-        InventoryItemHeight = (Mathf.Floor(InventoryPixelDimension.y / BaseObjectSizeInPixels));
+        InventoryItemWidth = Mathf.Floor(InventoryPixelDimension.x / BaseObjectSizeInPixels);
+        InventoryItemHeight = Mathf.Floor(InventoryPixelDimension.y / BaseObjectSizeInPixels);
     }
 
     public void CreateInventorySlots()
@@ -73,10 +73,10 @@ public class Inventory : MonoBehaviour, IPointerEnterHandler, IPointerExitHandle
                 RectTransform NewObjectRect = NewInventorySlot.GetComponent<RectTransform>();
                 NewObjectRect.SetParent(gameObject.transform, false);
 
-                float newpostopLeftWidth = startingLeft + (j * BaseObjectSizeInPixels);
-                float newpostopLeftHeight = startingTop - (i * BaseObjectSizeInPixels);
+                float slotX = startingLeft + (j * BaseObjectSizeInPixels);
+                float slotY = startingTop - (i * BaseObjectSizeInPixels);
 
-                NewObjectRect.anchoredPosition = new Vector2(newpostopLeftWidth, newpostopLeftHeight);
+                NewObjectRect.anchoredPosition = new Vector2(slotX, slotY);
                 NewInventorySlot.GetComponent<InventorySlot>().StartingPos = NewObjectRect.localPosition;
                 NewInventorySlot.GetComponent<InventorySlot>().ParentInventory = this;
 

@@ -31,17 +31,17 @@ public class ToolTipController : MonoBehaviour
 
         LayoutRebuilder.ForceRebuildLayoutImmediate(transform as RectTransform);
 
-        Vector2 position1 = ToolTipObject.GetComponent<RectTransform>().anchoredPosition;
-        if (position1.x + ToolTipObject.GetComponent<RectTransform>().rect.width > Screen.width)
-            position1.x = Screen.width - ToolTipObject.GetComponent<RectTransform>().rect.width - 10f;
+        Vector2 tooltipPosition = ToolTipObject.GetComponent<RectTransform>().anchoredPosition;
+        if (tooltipPosition.x + ToolTipObject.GetComponent<RectTransform>().rect.width > Screen.width)
+            tooltipPosition.x = Screen.width - ToolTipObject.GetComponent<RectTransform>().rect.width - 10f;
 
-        if (position1.y + ToolTipObject.GetComponent<RectTransform>().rect.height > Screen.height)
-            position1.y = Screen.height - ToolTipObject.GetComponent<RectTransform>().rect.height - 10f;
+        if (tooltipPosition.y + ToolTipObject.GetComponent<RectTransform>().rect.height > Screen.height)
+            tooltipPosition.y = Screen.height - ToolTipObject.GetComponent<RectTransform>().rect.height - 10f;
 
-        if (position1.y - ToolTipObject.GetComponent<RectTransform>().rect.height < 0f)
-            position1.y = 10f;
+        if (tooltipPosition.y - ToolTipObject.GetComponent<RectTransform>().rect.height < 0f)
+            tooltipPosition.y = 10f;
 
-        ToolTipObject.GetComponent<RectTransform>().anchoredPosition = position1;
+        ToolTipObject.GetComponent<RectTransform>().anchoredPosition = tooltipPosition;
     }
 
 }

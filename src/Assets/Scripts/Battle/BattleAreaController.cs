@@ -190,19 +190,19 @@ public class BattleAreaController : MonoBehaviour
         DataManager.Instance.PlayerData.VillagersKilledInLastBattle = 0;
 
         
-        foreach(var deadmonsters in AllEnemyUnits)
+        foreach(var enemyunit in AllEnemyUnits)
         {
             foreach (Relic relic in DataManager.Instance.PlayerData.CollectedRelics)
             {
-                relic.OnVillagerDeath(deadmonsters.GetComponent<UnitAI>().VillagersKilledInBattle);
+                relic.OnVillagerDeath(enemyunit.GetComponent<UnitAI>().VillagersKilledInBattle);
             }
 
-            DataManager.Instance.PlayerData.StatVillagersDied += deadmonsters.GetComponent<UnitAI>().VillagersKilledInBattle;
-            DataManager.Instance.PlayerData.StatBarricadesDestroyed += deadmonsters.GetComponent<UnitAI>().BarricadesDestroyed;
-            DataManager.Instance.PlayerData.NumberOfVillagers -= deadmonsters.GetComponent<UnitAI>().VillagersKilledInBattle;
-            DataManager.Instance.PlayerData.Barricades -= deadmonsters.GetComponent<UnitAI>().BarricadesDestroyed;
-            DataManager.Instance.PlayerData.BarricadesDestroyedInLastBattle += deadmonsters.GetComponent<UnitAI>().BarricadesDestroyed;
-            DataManager.Instance.PlayerData.VillagersKilledInLastBattle += deadmonsters.GetComponent<UnitAI>().VillagersKilledInBattle;
+            DataManager.Instance.PlayerData.StatVillagersDied += enemyunit.GetComponent<UnitAI>().VillagersKilledInBattle;
+            DataManager.Instance.PlayerData.StatBarricadesDestroyed += enemyunit.GetComponent<UnitAI>().BarricadesDestroyed;
+            DataManager.Instance.PlayerData.NumberOfVillagers -= enemyunit.GetComponent<UnitAI>().VillagersKilledInBattle;
+            DataManager.Instance.PlayerData.Barricades -= enemyunit.GetComponent<UnitAI>().BarricadesDestroyed;
+            DataManager.Instance.PlayerData.BarricadesDestroyedInLastBattle += enemyunit.GetComponent<UnitAI>().BarricadesDestroyed;
+            DataManager.Instance.PlayerData.VillagersKilledInLastBattle += enemyunit.GetComponent<UnitAI>().VillagersKilledInBattle;
         }
         if(DataManager.Instance.PlayerData.Barricades<=0)
         {
@@ -648,12 +648,12 @@ public class BattleAreaController : MonoBehaviour
 
     public void UnitHasDied(GameObject ThisMonster)
     {
-        bool DefaultAEOrDie = false;
+        bool PreventsDeath = false;
         foreach (Relic relic in DataManager.Instance.PlayerData.CollectedRelics)
         {
-           relic.OnDeath(ThisMonster.GetComponent<ICombat>(), ref DefaultAEOrDie);
+           relic.OnDeath(ThisMonster.GetComponent<ICombat>(), ref PreventsDeath);
         }
-        if (DefaultAEOrDie == true)
+        if (PreventsDeath == true)
         {
             return;
         }
@@ -744,13 +744,13 @@ public class BattleAreaController : MonoBehaviour
     public void SpawnAllPlayerUnits()
     {
         AllPlayerUnits.Clear();
-        foreach(Monster AllPlayerHeros in DataManager.Instance.PlayerData.AllAnimatedMosters)
+        foreach(Monster PlayerHero in DataManager.Instance.PlayerData.AllAnimatedMosters)
         {
           var SpawnedHero =  Instantiate(BasicPlayerUnitPrefab);
-            SpawnedHero.transform.position = SpawnPointPlayer.position + new Vector3(UnityEngine.Random.Range(-2f, 2f), 0, 0);
+            SpawnedHero.transform.position = SpawnPointPlayer.position + new Vector3(UnityEngine.Random.Range(-SpawnRadius, SpawnRadius), 0, 0);
             SpawnedHero.GetComponent<UnitAI>().AllowMovement = false;
             SpawnedHero.GetComponent<UnitAI>().AllowPlacement = true;
-            SpawnedHero.GetComponent<UnitAI>().ThisMonster = AllPlayerHeros;
+            SpawnedHero.GetComponent<UnitAI>().ThisMonster = PlayerHero;
             AllPlayerUnits.Add(SpawnedHero);
 
         }

@@ -80,15 +80,15 @@ public class BearShopManager : MonoBehaviour
 
         ShuffleList(AvailableRelics);
       
-        foreach (var item in MainInventory.AllInventorySlots)
+        foreach (var slot in MainInventory.AllInventorySlots)
         {
-            if (item.GetComponent<InventorySlot>().Item == null)
+            if (slot.GetComponent<InventorySlot>().Item == null)
             {
                 if (AvailableRelics.Count > 0)
                 {
                     Relic chosenRelic = AvailableRelics[0];
                     DataManager.Instance.PlayerData.ShopRelics.Add(chosenRelic);
-                    item.GetComponent<InventorySlot>().AddItemToSlot(chosenRelic);
+                    slot.GetComponent<InventorySlot>().AddItemToSlot(chosenRelic);
                     AvailableRelics.RemoveAt(0); // Remove chosen item from list
                 }
             }

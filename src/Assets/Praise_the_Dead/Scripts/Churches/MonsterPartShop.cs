@@ -135,7 +135,7 @@ public class MonsterPartShop : MonoBehaviour
 
             if (LastHoveredSlot.Item != null)
             {
-                MasterAudio.PlaySoundAndForget("ShopMouseOver", 0.7f, null, 0f, null);
+                MasterAudio.PlaySoundAndForget("ShopMouseOver", 0.7f);
             }
         }
     }
@@ -225,7 +225,7 @@ public class MonsterPartShop : MonoBehaviour
     private void UpdateGhostPosition(Inventory inventory)
     {
         if (inventory.SelectedItem == null) return;
-        Vector2 point = (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition);
+        Vector2 point = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         inventory.SelectedSlotGhost.transform.position = point;
     }
 
@@ -323,11 +323,11 @@ public class MonsterPartShop : MonoBehaviour
         else
         {
             Debug.Log("Lock this item: " + MonsterShopInventory.HoveredSlot);
-            LockedSlot temp = new LockedSlot();
-            temp.index = MonsterShopInventory.AllInventorySlots.IndexOf(MonsterShopInventory.HoveredSlot.gameObject);
-            temp.Lockicon = Instantiate(LockPrefab, MonsterShopInventory.HoveredSlot.transform);
-            temp.ThisItem = MonsterShopInventory.HoveredSlot.Item as Part;
-            DataManager.Instance.PlayerData.LockedSlots.Add(temp);
+            LockedSlot lockedSlot = new LockedSlot();
+            lockedSlot.index = MonsterShopInventory.AllInventorySlots.IndexOf(MonsterShopInventory.HoveredSlot.gameObject);
+            lockedSlot.Lockicon = Instantiate(LockPrefab, MonsterShopInventory.HoveredSlot.transform);
+            lockedSlot.ThisItem = MonsterShopInventory.HoveredSlot.Item as Part;
+            DataManager.Instance.PlayerData.LockedSlots.Add(lockedSlot);
 
             MonsterShopInventory.HoveredSlot.DisableThisSlot(true);
             
@@ -404,11 +404,11 @@ public class MonsterPartShop : MonoBehaviour
     private void LoadShopDataFromSaveFile()
     {
         MonsterShopInventory.CreateInventorySlots();
-        foreach (GameObject temp in MonsterShopInventory.AllInventorySlots)
+        foreach (GameObject slot in MonsterShopInventory.AllInventorySlots)
         {
-            if (temp.GetComponent<InventorySlot>().Item != null)
+            if (slot.GetComponent<InventorySlot>().Item != null)
             {
-                temp.GetComponent<InventorySlot>().DisableThisSlot(false);
+                slot.GetComponent<InventorySlot>().DisableThisSlot(false);
             }
         }
 
@@ -434,11 +434,11 @@ public class MonsterPartShop : MonoBehaviour
     private void LoadPlayerInventoryIntoShop()
     {
         PlayerInventory.CreateInventorySlots();
-        foreach (GameObject temp in PlayerInventory.AllInventorySlots)
+        foreach (GameObject slot in PlayerInventory.AllInventorySlots)
         {
-            if (temp.GetComponent<InventorySlot>().Item != null)
+            if (slot.GetComponent<InventorySlot>().Item != null)
             {
-                temp.GetComponent<InventorySlot>().DisableThisSlot(false);
+                slot.GetComponent<InventorySlot>().DisableThisSlot(false);
             }
         }
         foreach (IItem item in DataManager.Instance.PlayerData.PlayerInventoryItems.Where(x => x is Part))
@@ -656,12 +656,12 @@ public class MonsterPartShop : MonoBehaviour
 
         foreach (Part part in parts)
         {
-            GameObject temp = ThisInventory.AddItemToInventory(part);
+            GameObject newSlot = ThisInventory.AddItemToInventory(part);
             LockedSlot lockedPart = DataManager.Instance.PlayerData.LockedSlots.FirstOrDefault(x => x.ThisItem.ItemID == part.ItemID);
             if (lockedPart != null)
             {
                 Destroy(lockedPart.Lockicon);
-                LockAndDisableSlot(temp, lockedPart);
+                LockAndDisableSlot(newSlot, lockedPart);
             }
         }
 

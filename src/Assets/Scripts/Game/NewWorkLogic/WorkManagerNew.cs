@@ -279,13 +279,13 @@ public class WorkManagerNew : MonoBehaviour
 
     private void SwapItems(Inventory hoveredInventory)
     {
-        IItem tempItem1 = hoveredInventory.HoveredSlot.Item;
+        IItem hoveredItem = hoveredInventory.HoveredSlot.Item;
 
         hoveredInventory.HoveredSlot.RemoveItemFromSlot();
         hoveredInventory.HoveredSlot.AddItemToSlot(selectedInventory.SelectedItem);
 
         selectedInventory.SelectedSlot.RemoveItemFromSlot();
-        selectedInventory.SelectedSlot.AddItemToSlot(tempItem1);
+        selectedInventory.SelectedSlot.AddItemToSlot(hoveredItem);
 
         AnimateItemSwap(hoveredInventory.HoveredSlot, selectedInventory.SelectedSlot);
         GetCurrentWorkerRewardAmounts();
