@@ -80,8 +80,8 @@ public class FloatingText : MonoBehaviour
 
     public void InitFloatText(string TextString, bool IsACrit = false)
     {
-        TMP_Text textComponent = GetComponent<TextMeshPro>() as TMP_Text;
-        textComponent ??= GetComponent<TextMeshProUGUI>() as TMP_Text;
+        TMP_Text textComponent = GetComponent<TextMeshPro>();
+        textComponent ??= GetComponent<TextMeshProUGUI>();
         if (textComponent != null)
         {
             textComponent.text = TextString;

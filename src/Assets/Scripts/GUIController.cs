@@ -62,7 +62,6 @@ public class GUIController : MonoBehaviour
     private Color BaseTextColor;
     public Color ErrorColor;
 
-    // Add this static property
     public static GUIController Instance { get; private set; }
 
     void Awake()

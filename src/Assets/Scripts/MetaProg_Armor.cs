@@ -9,7 +9,7 @@ public class MetaProg_Armor : MetaProgression
 
     public override void OnZombieCreation(Monster ThisMonster)
     {
-        ThisMonster.MonsterDamageThreshold += (1 * NumberOfUpgrades);
+        ThisMonster.MonsterDamageThreshold += 1 * NumberOfUpgrades;
     }
 
 }

@@ -56,14 +56,12 @@ public class BlacksmithUpgradeTooltip : MonoBehaviour, IPointerEnterHandler, IPo
         else if (canvas.renderMode == RenderMode.WorldSpace)
         {
             // 使用主摄像机计算屏幕位置
-            Vector3 screenPos = Camera.main.WorldToScreenPoint(rectTransform.position);
-            return screenPos;
+            return Camera.main.WorldToScreenPoint(rectTransform.position);
         }
         else // ScreenSpaceCamera
         {
             // 直接转换为屏幕坐标
-            Vector3 screenPos = RectTransformUtility.WorldToScreenPoint(canvas.worldCamera, rectTransform.position);
-            return screenPos;
+            return RectTransformUtility.WorldToScreenPoint(canvas.worldCamera, rectTransform.position);
         }
     }
 }

@@ -25,7 +25,7 @@ public class GameData
         string[] FullData = PraiseDeadGameData.text.Split(new string[] { "\t", "\n" },
                                 System.StringSplitOptions.None);
 
-        int NumberOfRows = (FullData.Length / NumberOfColumns) - (1);
+        int NumberOfRows = (FullData.Length / NumberOfColumns) - 1;
 
         for (int i = 0; i < NumberOfRows; i++)
         {

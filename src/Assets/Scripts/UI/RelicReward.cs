@@ -23,15 +23,15 @@ public class RelicReward : MonoBehaviour, IPointerEnterHandler, IPointerExitHand
     {
         if (ThisRelic == null) Debug.LogError("RELIC IS Not SETUP!!!!");
         Relic = ThisRelic;
-        Icon.sprite = ((IItem)Relic).GetItemIcon();
+        Icon.sprite = Relic.GetItemIcon();
     }
     void IPointerEnterHandler.OnPointerEnter(PointerEventData eventData)
     {
-        ((IItem)Relic).DisplayTooltip();
+        Relic.DisplayTooltip();
     }
 
     public void OnPointerExit(PointerEventData eventData)
     {
-        ((IItem)Relic).ClearTooltip();
+        Relic.ClearTooltip();
     }
 }

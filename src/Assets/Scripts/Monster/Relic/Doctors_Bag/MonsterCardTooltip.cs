@@ -97,7 +97,7 @@ public class MonsterCardTooltip : MonoBehaviour
         }
         if (tooltip.anchoredPosition.y + Size.y + padding > (Screen.height * (scaler.referenceResolution.y / Screen.height)))
         {
-            tooltip.anchoredPosition = new Vector2(tooltip.anchoredPosition.x, ((Screen.height * (scaler.referenceResolution.y / Screen.height)) - padding - Size.y));
+            tooltip.anchoredPosition = new Vector2(tooltip.anchoredPosition.x, (Screen.height * (scaler.referenceResolution.y / Screen.height)) - padding - Size.y);
         }
 
         if (tooltip.anchoredPosition.x + Size.x + padding > Screen.width * (scaler.referenceResolution.x / Screen.width))
