@@ -48,7 +48,7 @@ public class GameManager : MonoBehaviour
 
     public static GameManager Instance { get; private set; }
 
-    IEnumerable<Steamworks.Data.Achievement> SteamAchievementStuff;
+    IEnumerable<Steamworks.Data.Achievement> SteamAchievements;
 
     void Awake()
     {
@@ -66,7 +66,7 @@ public class GameManager : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        SteamAchievementStuff = (SteamUserStats.Achievements);
+        SteamAchievements = SteamUserStats.Achievements;
     }
 
     public void LoadllDayEventsIntoList()
@@ -116,7 +116,7 @@ public class GameManager : MonoBehaviour
         {
             try
             {
-                SteamAchievementStuff.First(x => x.Identifier == AchievementName).Trigger();
+                SteamAchievements.First(x => x.Identifier == AchievementName).Trigger();
             }
             catch
             {
@@ -465,9 +465,9 @@ public class GameManager : MonoBehaviour
 
 
 
-            foreach (var x in AllEvents)
+            foreach (var dayEvent in AllEvents)
             {
-                Debug.Log(x.EventName + " vs " + DataManager.Instance.PlayerData.CurrentEventName);
+                Debug.Log(dayEvent.EventName + " vs " + DataManager.Instance.PlayerData.CurrentEventName);
 
 
             }
@@ -585,9 +585,9 @@ public class GameManager : MonoBehaviour
                 DataManager.Instance.PlayerData._GamePhase = GamePhase.Town;
 
 
-                foreach(var x in DataManager.Instance.PlayerData.AllAnimatedMosters)
+                foreach(var monster in DataManager.Instance.PlayerData.AllAnimatedMosters)
                 {
-                    x.MonsterInitOverride();
+                    monster.MonsterInitOverride();
                 }
 
 
@@ -613,9 +613,9 @@ public class GameManager : MonoBehaviour
         }
 
         //For each relic, create a new relic game object and add to holder
-        foreach (var x in DataManager.Instance.PlayerData.CollectedRelics)
+        foreach (var relic in DataManager.Instance.PlayerData.CollectedRelics)
         {
-            Instantiate(GUIController.Instance.RelicPrefab, GUIController.Instance.RelicHolder.transform).GetComponent<RelicReward>().InitRelicReward(x);
+            Instantiate(GUIController.Instance.RelicPrefab, GUIController.Instance.RelicHolder.transform).GetComponent<RelicReward>().InitRelicReward(relic);
         }
     }
 
@@ -628,7 +628,7 @@ public class GameManager : MonoBehaviour
 
         if(DataManager.Instance.PlayerData.Food < 0)
         {
-            DataManager.Instance.PlayerData.NumberOfVillagers += (DataManager.Instance.PlayerData.Food / 2);
+            DataManager.Instance.PlayerData.NumberOfVillagers += DataManager.Instance.PlayerData.Food / 2;
 
             var ThisDifference = Math.Abs(DataManager.Instance.PlayerData.Food / 2);
 
@@ -639,11 +639,11 @@ public class GameManager : MonoBehaviour
 
             Debug.Log("After eating - villagers: " + DataManager.Instance.PlayerData.NumberOfVillagers.ToString());
 
-            foreach(var x in DataManager.Instance.PlayerData.CollectedRelics)
+            foreach(var relic in DataManager.Instance.PlayerData.CollectedRelics)
             {
-                x.OnVillagerDeath(ThisDifference);
+                relic.OnVillagerDeath(ThisDifference);
 
-                Debug.Log("Relic: " + x.GetRelicName() + " Villager change: " + DataManager.Instance.PlayerData.NumberOfVillagers.ToString());
+                Debug.Log("Relic: " + relic.GetRelicName() + " Villager change: " + DataManager.Instance.PlayerData.NumberOfVillagers.ToString());
             }
         }
 
@@ -731,15 +731,15 @@ public class GameManager : MonoBehaviour
         MasterAudio.PlaySoundAndForget("3bellring");
 
 
-        foreach (var x in DataManager.Instance.PlayerData.CollectedRelics)
+        foreach (var relic in DataManager.Instance.PlayerData.CollectedRelics)
         {
-            x.OnNewDay();
+            relic.OnNewDay();
         }
         //Update/Calculate player stats from relics, effects
 
-        foreach(var x in MetaProgressionManager.Instance.PlayerProgress.metaProgressions)
+        foreach(var metaProgression in MetaProgressionManager.Instance.PlayerProgress.metaProgressions)
         {
-            x.OnDayStart();
+            metaProgression.OnDayStart();
         }
 
 
@@ -788,9 +788,9 @@ public class GameManager : MonoBehaviour
             
             bool DoIHaveRepeatingEvent = false;
 
-            foreach(var x in Instance.AllEvents)
+            foreach(var dayEvent in Instance.AllEvents)
             {
-                if(x.RepeatThisEvent)
+                if(dayEvent.RepeatThisEvent)
                 {
                     DoIHaveRepeatingEvent = true;
                     break;

@@ -174,13 +174,13 @@ public class LabController : MonoBehaviour
         if (Input.GetMouseButtonDown(0))
         {
             PartsTab.GetComponent<ScrollRect>().vertical = false;
-            Inventory SelectedInventory1 = GetInventoryUnderMouse();
+            Inventory InventoryUnderMouse = GetInventoryUnderMouse();
 
-            if (SelectedInventory1 != null)
+            if (InventoryUnderMouse != null)
             {
-                SelectedInventory = SelectedInventory1;
+                SelectedInventory = InventoryUnderMouse;
 
-                if (SelectedInventory1.HoveredSlot.Item == null)
+                if (InventoryUnderMouse.HoveredSlot.Item == null)
                 {
                     return;
                 }
@@ -567,9 +567,9 @@ public class LabController : MonoBehaviour
         {
             Debug.Log("Right click selected");
 
-            Inventory SelectedInventory1 = GetInventoryUnderMouse();
+            Inventory InventoryUnderMouse = GetInventoryUnderMouse();
 
-            if (SelectedInventory1 == null || SelectedInventory1.HoveredSlot.Item == null)
+            if (InventoryUnderMouse == null || InventoryUnderMouse.HoveredSlot.Item == null)
             {
                 return;
             }
@@ -581,7 +581,7 @@ public class LabController : MonoBehaviour
                     DataManager.Instance.AddItemToPlayerInventory(MonsterUpForRepair.HeldArmor);
                     ItemInventory.AddItemToInventory(MonsterUpForRepair.HeldArmor);
                     MonsterUpForRepair.HeldArmor = null;
-                    SelectedInventory1.HoveredSlot.Item.ClearTooltip();
+                    InventoryUnderMouse.HoveredSlot.Item.ClearTooltip();
                     MasterAudio.PlaySoundAndForget("ArmorEquip");
                     UpdateStatPreview(MonsterUpForRepair, true, true);
                 }
@@ -590,7 +590,7 @@ public class LabController : MonoBehaviour
                 {
                     ItemInventory.AddItemToInventory(PreviewMonster.HeldArmor);
                     PreviewMonster.HeldArmor = null;
-                    SelectedInventory1.HoveredSlot.Item.ClearTooltip();
+                    InventoryUnderMouse.HoveredSlot.Item.ClearTooltip();
                     MasterAudio.PlaySoundAndForget("ArmorEquip");
                     UpdateStatPreview(PreviewMonster, false, true);
                 }
@@ -608,7 +608,7 @@ public class LabController : MonoBehaviour
                     DataManager.Instance.AddItemToPlayerInventory(MonsterUpForRepair.HeldWeapon);
                     ItemInventory.AddItemToInventory(MonsterUpForRepair.HeldWeapon);
                     MonsterUpForRepair.HeldWeapon = null;
-                    SelectedInventory1.HoveredSlot.Item.ClearTooltip();
+                    InventoryUnderMouse.HoveredSlot.Item.ClearTooltip();
                     MasterAudio.PlaySoundAndForget("WeaponEquip");
                     UpdateStatPreview(MonsterUpForRepair, true, true);
                 }
@@ -617,7 +617,7 @@ public class LabController : MonoBehaviour
                 {
                     ItemInventory.AddItemToInventory(PreviewMonster.HeldWeapon);
                     PreviewMonster.HeldWeapon = null;
-                    SelectedInventory1.HoveredSlot.Item.ClearTooltip();
+                    InventoryUnderMouse.HoveredSlot.Item.ClearTooltip();
                     MasterAudio.PlaySoundAndForget("WeaponEquip");
                     UpdateStatPreview(PreviewMonster, false, true);
                 }
@@ -979,7 +979,7 @@ public class LabController : MonoBehaviour
     {
         foreach (Transform child in RosterContent.transform)
         {
-            Component Zombie = child as Component;
+            Component Zombie = child;
             Zombie.gameObject.GetComponent<ZombieRosterItem>().Highight.SetActive(false);
             Zombie.gameObject.GetComponent<ZombieRosterItem>().WasSelected = false;
 
@@ -1053,13 +1053,13 @@ public class LabController : MonoBehaviour
         if ((IWeapon)WorkshopMonsterCard.WeaponInventory.AllInventorySlots[0].GetComponent<InventorySlot>().Item != null)
         {
             Zombie.HeldWeapon = (IWeapon)WorkshopMonsterCard.WeaponInventory.AllInventorySlots[0].GetComponent<InventorySlot>().Item;
-            DataManager.Instance.RemoveItemFromPlayerInventory((IItem)Zombie.HeldWeapon);
+            DataManager.Instance.RemoveItemFromPlayerInventory(Zombie.HeldWeapon);
         }
 
         if ((IArmor)WorkshopMonsterCard.ArmorInventory.AllInventorySlots[0].GetComponent<InventorySlot>().Item != null)
         {
             Zombie.HeldArmor = (IArmor)WorkshopMonsterCard.ArmorInventory.AllInventorySlots[0].GetComponent<InventorySlot>().Item;
-            DataManager.Instance.RemoveItemFromPlayerInventory((IItem)Zombie.HeldArmor);
+            DataManager.Instance.RemoveItemFromPlayerInventory(Zombie.HeldArmor);
         }
 
         if (WorkshopMonsterCard.NameField.text != string.Empty)
@@ -1099,9 +1099,7 @@ public class LabController : MonoBehaviour
             BodyParts.Add((Part)inventoryslot.GetComponent<InventorySlot>().Item);
         }
 
-        Body body = new Body(BodyParts);
-
-        return body;
+        return new Body(BodyParts);
     }
 
     public void ChangeZombieName(string name)

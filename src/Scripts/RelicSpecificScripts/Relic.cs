@@ -118,7 +118,7 @@ public class Relic : IItem
     {
         
     }
-    public virtual void OnCalcDamage(ref float DealDamageAmount, ICombat UnitThatDealtDamage, ref bool CanBeDodged)
+    public virtual void OnCalcDamage(ref float DealDamageAmount, ICombat UnitThatDealtDamage, ref bool CantBeDodged)
     {
         
     }

@@ -53,9 +53,8 @@ public class Part : IItem
 
     public int GetTotalAttributes()
     {
-        int count = (int)(TotalAttributeStats.Constitution + TotalAttributeStats.Strength + TotalAttributeStats.Luck + TotalAttributeStats.Dexterity + TotalAttributeStats.Endurance
+        return (int)(TotalAttributeStats.Constitution + TotalAttributeStats.Strength + TotalAttributeStats.Luck + TotalAttributeStats.Dexterity + TotalAttributeStats.Endurance
          + TotalAttributeStats.CritMulti * 10 + TotalAttributeStats.Regeneration * 5 + TotalAttributeStats.SpikeDamage * 3 + TotalAttributeStats.LifeSteal * 1);
-        return count;
     }
 
     public int GetItemCost()
@@ -136,9 +135,9 @@ public class Part : IItem
 
     private void CalculateTotalStats()
     {
-        foreach (var part in this.PartModifiers)
+        foreach (var modifier in this.PartModifiers)
         {
-            part.ApplyModifier(ref this.TotalAttributeStats);
+            modifier.ApplyModifier(ref this.TotalAttributeStats);
         }
     }
 

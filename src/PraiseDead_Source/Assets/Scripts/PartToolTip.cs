@@ -157,7 +157,7 @@ public class PartToolTip : MonoBehaviour
         Vector2 canvasSize = canvas.GetComponent<RectTransform>().sizeDelta;
         float finalX = position.x;
         float finalY = position.y;
-        float canvasScale = (canvasSize.x - scaler.referenceResolution.x) / 2f;
+        float xOffset = (canvasSize.x - scaler.referenceResolution.x) / 2f;
 
         // Check X position
         if (finalX < padding)
@@ -167,9 +167,9 @@ public class PartToolTip : MonoBehaviour
 
 
         // Check X position
-        if (finalX + size.x > canvasSize.x - canvasScale - padding)
+        if (finalX + size.x > canvasSize.x - xOffset - padding)
         {
-            finalX = canvasSize.x - size.x - padding - canvasScale;
+            finalX = canvasSize.x - size.x - padding - xOffset;
         }
 
         // Check Y position

@@ -15,7 +15,7 @@ public class ChickenSoupRelic : Relic
         return LocalizationSettings.StringDatabase.GetTable("PraiseDead_Localization").GetEntry("Relic_ChickenSoup_FlavorText").Value;
     }
 
-    public override void OnCalcDamage(ref float DealDamageAmount, ICombat UnitThatDealtDamage, ref bool CanBeDodged)
+    public override void OnCalcDamage(ref float DealDamageAmount, ICombat UnitThatDealtDamage, ref bool CantBeDodged)
     {
         if(UnitThatDealtDamage.GetIsPlayerControlled())
         {

@@ -27,7 +27,7 @@ public class ArmorToolTip : MonoBehaviour
         if (((IArmor)ThisArmor).SpeedAmount != 1)
         {
             DescriptionText.text = DescriptionText.text + "<br>" + LocalizationSettings.StringDatabase.GetTable("PraiseDead_Localization").GetEntry("Armor_AttackSpeed").Value + ": ";
-            float SpeedAmount = (((IArmor)ThisArmor).SpeedAmount - 1);
+            float SpeedAmount = ((IArmor)ThisArmor).SpeedAmount - 1;
 
             if (SpeedAmount < 0)
             {
@@ -72,28 +72,28 @@ public class ArmorToolTip : MonoBehaviour
 
         float padding = 10f;
         // Canvas size
-        Vector2 CanvasScalerScale = canvas.GetComponent<RectTransform>().sizeDelta;
+        Vector2 CanvasSize = canvas.GetComponent<RectTransform>().sizeDelta;
 
         float xPos = pos.x;
         float yPos = pos.y;
 
 
-        float leftSpace = (CanvasScalerScale.x - scaler.referenceResolution.x) / 2;
-        Debug.Log(CanvasScalerScale.ToString() + "  " + pos.ToString());
+        float leftSpace = (CanvasSize.x - scaler.referenceResolution.x) / 2;
+        Debug.Log(CanvasSize.ToString() + "  " + pos.ToString());
         if (xPos < padding)
         {
             xPos = padding;
         }
         Debug.Log(leftSpace.ToString()+  " + " + xPos.ToString()+" + "+ bounds.x.ToString()+ " vs " +(leftSpace+ scaler.referenceResolution.x - padding).ToString());
         // Fix for overflow right
-        if (xPos + bounds.x > (CanvasScalerScale.x-leftSpace-padding))
+        if (xPos + bounds.x > (CanvasSize.x-leftSpace-padding))
         {
             Debug.Log("adjust from right");
-            xPos = CanvasScalerScale.x - bounds.x - padding- leftSpace;
+            xPos = CanvasSize.x - bounds.x - padding- leftSpace;
         }
-        if (yPos + bounds.y > (CanvasScalerScale.y-padding))
+        if (yPos + bounds.y > (CanvasSize.y-padding))
         { // Fix for overflow top
-            yPos = CanvasScalerScale.y - bounds.y-padding;
+            yPos = CanvasSize.y - bounds.y-padding;
         }
          if (yPos < padding)
          {
