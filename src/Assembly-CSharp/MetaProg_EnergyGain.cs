@@ -12,7 +12,7 @@ public class MetaProg_EnergyGain : MetaProgression
 
     public override void OnDayStart()
     {
-        DataManager.Instance.PlayerData.Energy += (NumberOfUpgrades * 2);
+        DataManager.Instance.PlayerData.Energy += NumberOfUpgrades * 2;
         GUIController.Instance.RefreshToolbarGUI();
 
     }

@@ -15,7 +15,7 @@ public class MetaProg_IronGain : MetaProgression
 
     public override void OnDayStart()
     {
-        DataManager.Instance.PlayerData.Iron += (NumberOfUpgrades * 10);
+        DataManager.Instance.PlayerData.Iron += NumberOfUpgrades * 10;
         GUIController.Instance.RefreshToolbarGUI();
 
     }

@@ -14,7 +14,7 @@ public class MetaProg_VillagerGain : MetaProgression
 
     public override void OnDayStart()
     {
-        DataManager.Instance.PlayerData.NumberOfVillagers += (NumberOfUpgrades*5);
+        DataManager.Instance.PlayerData.NumberOfVillagers += NumberOfUpgrades*5;
         GUIController.Instance.RefreshToolbarGUI();
 
     }

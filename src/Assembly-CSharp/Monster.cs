@@ -238,7 +238,7 @@ public class Monster
 
         if(HeldArmor != null)
         {
-            DRAmount += (HeldArmor.DamageReduction * 100);
+            DRAmount += HeldArmor.DamageReduction * 100;
         }
 
         //DR Caps at 90% - Consts apply so easy to hit this DR sometimes

@@ -83,14 +83,14 @@ public class RelicToolTip_New : MonoBehaviour
         // Check if the left edge of the tooltip is off the screen
         if (FinalAnchoredPosX < Margin)
         {
-            FinalAnchoredPosX = (Margin);
+            FinalAnchoredPosX = Margin;
         }
         Debug.Log(XOffset + " + " + FinalAnchoredPosX + " + " + size.x + " vs " + (XOffset + scaler.referenceResolution.x - Margin));
         //Right adjust
         if (FinalAnchoredPosX + size.x > CanvasSize.x - XOffset - Margin)
         {
             Debug.Log("adjust from right");
-            FinalAnchoredPosX = (CanvasSize.x - size.x - Margin - XOffset);
+            FinalAnchoredPosX = CanvasSize.x - size.x - Margin - XOffset;
         }
 
         if (FinalAnchoredPosY + size.y > CanvasSize.y - Margin)

@@ -3,7 +3,7 @@ using UnityEngine;
 public class WineRelic : Relic
 {
     public override string RelicName { get; } = "Relic_Wine";
-    public override string RelicDescription { get; } = ("Relic_Wine_Description");
+    public override string RelicDescription { get; } = "Relic_Wine_Description";
     public override Rarity RelicRarity { get; }
     public override string IconName { get; } = "WineRelicIcon";
     public override int ItemCost { get; } = 120;

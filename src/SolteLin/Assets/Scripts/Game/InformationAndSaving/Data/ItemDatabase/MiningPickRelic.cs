@@ -23,7 +23,7 @@ public class MiningPickRelic : Relic
         if (ThisType == WorkType.Mining)
         {
 
-            float Amount = (float)WorkAmount;
+            float Amount = WorkAmount;
 
 
             

@@ -23,7 +23,7 @@ public class PlowRelic : Relic
         if (ThisType == WorkType.Farming)
         {
 
-            float Amount = (float)WorkAmount;
+            float Amount = WorkAmount;
 
 
 
