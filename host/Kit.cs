@@ -134,8 +134,7 @@ namespace PraiseTheDead.Host
                 else if (typeof(TMP_Text).IsAssignableFrom(f.FieldType))
                 {
                     var row = Ui(f.Name + "Row", parent, 0, y, 300, 40);
-                    var txt = (TMP_Text)Ui(f.Name, row.transform, 0, 0, 300, 40).AddComponent(f.FieldType == typeof(TMP_Text) ? typeof(TextMeshProUGUI) : f.FieldType);
-                    v = txt;
+                    v = Ui(f.Name, row.transform, 0, 0, 300, 40).AddComponent(f.FieldType == typeof(TMP_Text) ? typeof(TextMeshProUGUI) : f.FieldType);
                 }
                 else
                 {

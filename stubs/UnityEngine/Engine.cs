@@ -279,8 +279,7 @@ namespace UnityEngine.StandIn
             if (original is null) throw new ArgumentException("The Object you want to instantiate is null.");
             if (!(original is GameObject) && !(original is Component))
             {
-                var copy = (Object)CopyValue(original, new Dictionary<object, object>(), true);
-                return copy;
+                return (Object)CopyValue(original, new Dictionary<object, object>(), true);
             }
             var src = original as GameObject ?? ((Component)original).gameObject;
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
